@@ -1,0 +1,46 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the shoulder button icon that matches the connected gamepad, and hides it when there is
+/// none.
+/// </summary>
+public class DisplayShouldher : MonoBehaviour
+{
+    [SerializeField] private Sprite spriteP;
+    [SerializeField] private Sprite spriteX;
+    [SerializeField] private Image imageComponent;
+    private string text;
+
+    void Start()
+    {
+        if (Gamepad.current != null)
+        {
+            imageComponent.gameObject.SetActive(true);
+            text = Gamepad.current.name;
+            Sprite spriteToUse = null;
+            // DualShock is checked first because it is also based on Gamepad.
+            if (InputSystem.IsFirstLayoutBasedOnSecond(text, "DualShockGamepad"))
+            {
+                spriteToUse = spriteP;
+
+            }
+            else if (InputSystem.IsFirstLayoutBasedOnSecond(text, "Gamepad"))
+            {
+                spriteToUse = spriteX;
+            }
+
+            // If neither layout matches, the sprite set in the editor is kept.
+            if (spriteToUse != null)
+            {
+                imageComponent.sprite = spriteToUse;
+            }
+        }
+        else
+        {
+            imageComponent.gameObject.SetActive(false);
+        }
+    }
+}

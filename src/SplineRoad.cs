@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it adds no behaviour to its GameObject.
+/// </summary>
+public class SplineRoad : MonoBehaviour
+{
+    
+}
