@@ -16,7 +16,7 @@ public class CollidingButton : MonoBehaviour
     void Update()
     {
         // Cleared every frame while dead, so hover cannot persist through death.
-        if (PlayerLV.instance.playerStats == PlayerLV.stats.Dead)
+        if (PlayerLV.instance.playerStats == PlayerLV.StatsPlayer.Dead)
         {
             isTouch = false;
         }

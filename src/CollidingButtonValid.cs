@@ -19,7 +19,7 @@ public class CollidingButtonValid : MonoBehaviour
     void Update()
     {
         // Overrides any Enter received while the player is dead.
-        if (PlayerLV.instance.playerStats == PlayerLV.stats.Dead)
+        if (PlayerLV.instance.playerStats == PlayerLV.StatsPlayer.Dead)
         {
             isTouch = false;
         }

@@ -197,7 +197,7 @@ public class MenuAction : MonoBehaviour
     {
         // Closes only when the inventory is Idle, so leaving in the middle of an inventory action
         // is blocked.
-        if (context.phase == InputActionPhase.Performed && menuInventory.activeSelf && InventoryManager.Instance.stateInventory == InventoryManager.StateInventory.Idle)
+        if (context.phase == InputActionPhase.Performed && menuInventory.activeSelf && InventoryManager.Instance.stateInventory == InventoryManager.StateInventory.PLACEMENTCHOICE)
         {
             MenuActionUI.SetActive(true);
             OptionMenu.SetActive(false);

@@ -69,7 +69,7 @@ public class MenuManager : MonoBehaviour
     /// The first id replaces every loaded scene and the rest are added on top; an empty array
     /// starts no load and only runs the loading screen.
     /// </summary>
-    public void LoadScene(int[] sceneId)
+    public void LoadScene(params int[] sceneId)
     {
         loadingScreen.GetComponent<Canvas>().enabled = true;
         // The black screen is fully opaque before loading starts, hiding the scene swap.

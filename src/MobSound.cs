@@ -42,7 +42,7 @@ public class MobSound : MonoBehaviour
             if (currentstate != newstate && currentstate != Actionning.Dead)
             {
                 // Keeps the attack sound while returning to idle if the player is still detected.
-                if (currentstate == Actionning.Attack && newstate == Actionning.Idle && mob.playerIsDetected == true)
+                if (currentstate == Actionning.Attack && newstate == Actionning.None && mob.playerIsDetected == true)
                 {
                     return;
                 }

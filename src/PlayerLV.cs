@@ -67,7 +67,8 @@ public class PlayerLV : MonoBehaviour
     public enum StatsPlayer
     {
         None,
-        Stats
+        Stats,
+        Dead
     }
 
     public static PlayerLV instance;

@@ -98,14 +98,14 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// Overwrites PlayerData.txt completely; pathProfil already ends in "/" so the result holds
-    /// "/\" (for example ".../Profil2/\PlayerData.txt"), which both Windows and Unix file calls
+    /// "//" (for example ".../Profil2//PlayerData.txt"), which both Windows and Unix file calls
     /// accept.
     /// </summary>
     public void SavePlayerData(PlayerLV.TempData _playerData)
     {
         string json = JsonConvert.SerializeObject(_playerData, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "PlayerData.txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "PlayerData.txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -118,11 +118,11 @@ public class SaveManager : MonoBehaviour
     public PlayerLV.TempData LoadPlayerData()
     {
         PlayerLV.TempData PD = null;
-        if (File.Exists(pathProfil + "\\" + "PlayerData.txt"))
+        if (File.Exists(pathProfil + "/" + "PlayerData.txt"))
         {
             PD = new PlayerLV.TempData();
 
-             using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "PlayerData.txt"))
+             using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "PlayerData.txt"))
                 PD = JsonConvert.DeserializeObject<PlayerLV.TempData>(inputFile.ReadToEnd());
         }
         return PD;
@@ -135,7 +135,7 @@ public class SaveManager : MonoBehaviour
         List<string> campFireNames = new List<string>();
         string json = JsonConvert.SerializeObject(_campFire.Count, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "NbCampfire.txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "NbCampfire.txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -145,7 +145,7 @@ public class SaveManager : MonoBehaviour
         }
         json = JsonConvert.SerializeObject(campFireNames, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "Campfire.txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "Campfire.txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -158,19 +158,19 @@ public class SaveManager : MonoBehaviour
     public List<CampFire> LoadCampFires()
     {
         List<CampFire> loadedCampFires = null;
-        if (File.Exists(pathProfil + "\\" + "NbCampfire.txt"))
+        if (File.Exists(pathProfil + "/" + "NbCampfire.txt"))
         {
             int NbCampFires;
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "NbCampfire.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "NbCampfire.txt"))
                 NbCampFires = JsonConvert.DeserializeObject<int>(inputFile.ReadToEnd());
-            if (File.Exists(pathProfil + "\\" + "Campfire.txt"))
+            if (File.Exists(pathProfil + "/" + "Campfire.txt"))
             {
                 List<string> loadedCampFireNames = new List<string>();
                 List<CampFire> campFires = new List<CampFire>();
                 loadedCampFires = new List<CampFire>();
                 List<string> tempCampFireName = new List<string>();
                 campFires = FindObjectsOfType<CampFire>(true).ToList();
-                using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "Campfire.txt"))
+                using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "Campfire.txt"))
                 {
                     string json = inputFile.ReadToEnd();
                     tempCampFireName = JsonConvert.DeserializeObject<List<string>>(json);
@@ -200,7 +200,7 @@ public class SaveManager : MonoBehaviour
     {
         string json = JsonConvert.SerializeObject(_campFire.GetCampFireName(), Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "LastCampfire.txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "LastCampfire.txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -213,13 +213,13 @@ public class SaveManager : MonoBehaviour
     public CampFire LoadLastCampFires()
     {
         CampFire loadedCampFires = null;
-        if (File.Exists(pathProfil + "\\" + "LastCampfire.txt"))
+        if (File.Exists(pathProfil + "/" + "LastCampfire.txt"))
         {
             string tempCampFireName;
             List<string> loadedCampFireNames = new List<string>();
             List<CampFire> campFires = new List<CampFire>();
             campFires = FindObjectsOfType<CampFire>().ToList();
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "LastCampfire.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "LastCampfire.txt"))
             {
                 string json = inputFile.ReadToEnd();
                 tempCampFireName = new string(JsonConvert.DeserializeObject<string>(json));
@@ -242,7 +242,7 @@ public class SaveManager : MonoBehaviour
     {
         string json = JsonConvert.SerializeObject(_boss.entityName, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + _boss.entityName + ".txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + _boss.entityName + ".txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -254,7 +254,7 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public void LoadBossDeath(Boss _boss)
     {
-        if (File.Exists(pathProfil + "\\" + _boss.entityName + ".txt"))
+        if (File.Exists(pathProfil + "/" + _boss.entityName + ".txt"))
         {
             EnemyManager.instance.SubStractRespawn(_boss.ReloadBoss);
             _boss.dead = true;
@@ -272,7 +272,7 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public bool LoadItems(Equipment _equipement)
     {
-        if (File.Exists(pathProfil + "\\" + _equipement.linkItem.itemName + ".txt"))
+        if (File.Exists(pathProfil + "/" + _equipement.linkItem.itemName + ".txt"))
         {
 
             return true;
@@ -284,7 +284,7 @@ public class SaveManager : MonoBehaviour
     {
         string json = JsonConvert.SerializeObject(_equipement.linkItem.itemName, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + _equipement.linkItem.itemName + ".txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + _equipement.linkItem.itemName + ".txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -297,13 +297,13 @@ public class SaveManager : MonoBehaviour
     public void SaveUniqueDoor(DoorAnimLock _doorUnique)
     {
         List<string> doorUniqueNames = new List<string>();
-        if (File.Exists(pathProfil + "\\" + "DoorUnique.txt"))
+        if (File.Exists(pathProfil + "/" + "DoorUnique.txt"))
         {
             int nbTemp = 0;
             string json;
             // Runs only when DoorUnique.txt exists, yet reads NbDoorUnique.txt and assumes it
             // exists too.
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "NbDoorUnique.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "NbDoorUnique.txt"))
             {
                 json = inputFile.ReadToEnd();
                 nbTemp = JsonConvert.DeserializeObject<int>(json);
@@ -311,11 +311,11 @@ public class SaveManager : MonoBehaviour
             nbTemp = nbTemp + 1;
             json = JsonConvert.SerializeObject(nbTemp, Formatting.Indented);
             // write string to file
-            using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "NbDoorUnique.txt"))
+            using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "NbDoorUnique.txt"))
             {
                 outputFile.WriteLine(json);
             }
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "DoorUnique.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "DoorUnique.txt"))
             {
                 json = inputFile.ReadToEnd();
                 doorUniqueNames = JsonConvert.DeserializeObject<List<string>>(json);
@@ -323,7 +323,7 @@ public class SaveManager : MonoBehaviour
             doorUniqueNames.Add(_doorUnique.GetDoorName());
             json = JsonConvert.SerializeObject(doorUniqueNames, Formatting.Indented);
             // write string to file
-            using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "DoorUnique.txt"))
+            using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "DoorUnique.txt"))
             {
                 outputFile.WriteLine(json);
             }
@@ -332,14 +332,14 @@ public class SaveManager : MonoBehaviour
         {
             string json = JsonConvert.SerializeObject(1, Formatting.Indented);
             // write string to file
-            using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "NbDoorUnique.txt"))
+            using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "NbDoorUnique.txt"))
             {
                 outputFile.WriteLine(json);
             }
             doorUniqueNames.Add(_doorUnique.GetDoorName());
             json = JsonConvert.SerializeObject(doorUniqueNames, Formatting.Indented);
             // write string to file
-            using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "DoorUnique.txt"))
+            using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "DoorUnique.txt"))
             {
                 outputFile.WriteLine(json);
             }
@@ -351,16 +351,16 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public bool LoadUniqueDoor(DoorAnimLock _testDoor)
     {
-        if(File.Exists(pathProfil + "\\" + "NbDoorUnique.txt"))
+        if(File.Exists(pathProfil + "/" + "NbDoorUnique.txt"))
         {
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "NbDoorUnique.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "NbDoorUnique.txt"))
             {
                 int NbDoorUniqueDunno = JsonConvert.DeserializeObject<int>(inputFile.ReadToEnd());
             }
-            if (File.Exists(pathProfil + "\\" + "DoorUnique.txt"))
+            if (File.Exists(pathProfil + "/" + "DoorUnique.txt"))
             {
                 List<string> DoorUniqueNames = new List<string>();
-                using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "DoorUnique.txt"))
+                using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "DoorUnique.txt"))
                 {
                     DoorUniqueNames = JsonConvert.DeserializeObject<List<string>>(inputFile.ReadToEnd());
                 }
@@ -383,7 +383,7 @@ public class SaveManager : MonoBehaviour
         vect.Add(_drop.list[0].transform.position.z);
         string json = JsonConvert.SerializeObject(vect, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + "DropPos.txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "DropPos.txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -391,7 +391,7 @@ public class SaveManager : MonoBehaviour
 
     public bool DropIsExisted()
     {
-        if (File.Exists(pathProfil + "\\" + "DropPos.txt"))
+        if (File.Exists(pathProfil + "/" + "DropPos.txt"))
         {
             return true;
         }
@@ -403,9 +403,9 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public void EraseDrop(DropManager _drop)
     {
-        if (File.Exists(pathProfil + "\\" + "DropPos.txt"))
+        if (File.Exists(pathProfil + "/" + "DropPos.txt"))
         {
-            File.Delete(pathProfil + "\\" + "DropPos.txt");
+            File.Delete(pathProfil + "/" + "DropPos.txt");
         }
     }
 
@@ -414,12 +414,12 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public void LoadDrop(DropManager _drop)
     {
-        if (File.Exists(pathProfil + "\\" + "DropPos.txt"))
+        if (File.Exists(pathProfil + "/" + "DropPos.txt"))
         {
             List<float> vect = new List<float>();
             Vector3 dropPos;
             dropPos = new Vector3();
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + "DropPos.txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "DropPos.txt"))
             {
                 vect = JsonConvert.DeserializeObject<List<float>>(inputFile.ReadToEnd());
             }
@@ -435,7 +435,7 @@ public class SaveManager : MonoBehaviour
     {
         string json = JsonConvert.SerializeObject(_pnjDialogCounter, Formatting.Indented);
         // write string to file
-        using (StreamWriter outputFile = new StreamWriter(pathProfil + "\\" + _pnjName + ".txt"))
+        using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + _pnjName + ".txt"))
         {
             outputFile.WriteLine(json);
         }
@@ -447,9 +447,9 @@ public class SaveManager : MonoBehaviour
     public int LoadPnj(string _pnjName)
     {
         int iPnj;
-        if (File.Exists(pathProfil + "\\" + _pnjName + ".txt"))
+        if (File.Exists(pathProfil + "/" + _pnjName + ".txt"))
         {
-            using (StreamReader inputFile = new StreamReader(pathProfil + "\\" + _pnjName + ".txt"))
+            using (StreamReader inputFile = new StreamReader(pathProfil + "/" + _pnjName + ".txt"))
                 iPnj = JsonConvert.DeserializeObject<int>(inputFile.ReadToEnd());
         }
         else return 1;
@@ -465,8 +465,6 @@ public class SaveManager : MonoBehaviour
             IdItem.Add(equip.linkItem.itemId);
         }
         string json = JsonConvert.SerializeObject(IdItem, Formatting.Indented);
-        // Inventory and equipment paths use "/" while the other files use "\\"; both resolve to
-        // the same profile folder.
         using (StreamWriter outputFile = new StreamWriter(pathProfil + "/" + "Inventory.txt"))
         {
             outputFile.WriteLine(json);

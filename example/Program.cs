@@ -1,0 +1,164 @@
+// The start: a console program that plays the engine's (the host's) part for the game's scripts. It registers
+// the scenes, loads scene 0, runs frames at a fixed step and reads the host's input from standard input, one
+// event a line (see README.md). It holds no game logic.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.InputSystem.Interactions;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var host = new Host();
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+                host.Run(line);
+            host.Quit();
+            return 0;
+        }
+    }
+
+    public class Host
+    {
+        public const float Step = 1f / 60f;
+
+        public Host(string dataPath = null)
+        {
+            Engine.Reset();
+            if (dataPath != null)
+                Application.persistentDataPath = dataPath;
+            Scenes.Register();
+            SceneManager.LoadScene(0);
+            Frames(1);
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count && !Engine.QuitRequested; i++)
+                Engine.Frame(Step);
+        }
+
+        public void Wait(float seconds)
+        {
+            Frames((int)Math.Ceiling(seconds / Step));
+        }
+
+        public void Quit()
+        {
+            if (!Engine.QuitRequested)
+                Application.Quit();
+        }
+
+        /// <summary>Runs one input line, then a frame.</summary>
+        public void Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', 2);
+            string rest = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0].ToLowerInvariant())
+            {
+                case "":
+                case "#":
+                    return;
+                case "click":
+                    Click(rest);
+                    break;
+                case "press":
+                case "hold":
+                case "release":
+                    Input(words[0].ToLowerInvariant(), rest);
+                    break;
+                case "call":
+                    Call(rest);
+                    break;
+                case "enter":
+                case "stay":
+                case "exit":
+                    Contact(words[0], rest);
+                    break;
+                case "wait":
+                    Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                    return;
+                case "quit":
+                    Quit();
+                    return;
+                default:
+                    Debug.Log("Unknown command: " + line);
+                    return;
+            }
+            Frames(1);
+        }
+
+        public static GameObject Find(string name)
+        {
+            GameObject found = GameObject.Find(name);
+            if (found == null)
+                Debug.Log("No active object named " + name);
+            return found;
+        }
+
+        /// <summary>click NAME: a user's click on an active, interactable button.</summary>
+        public void Click(string name)
+        {
+            Button button = Find(name)?.GetComponent<Button>();
+            if (button != null && button.interactable)
+                button.onClick.Invoke();
+        }
+
+        /// <summary>press|hold|release Map/Action [value]: an input action on every asset that has it.</summary>
+        public void Input(string kind, string text)
+        {
+            string path = text, value = null;
+            int space = text.LastIndexOf(' ');
+            if (space > 0 && (char.IsDigit(text[space + 1]) || text[space + 1] == '-'))
+            {
+                path = text.Substring(0, space);
+                value = text.Substring(space + 1);
+            }
+            foreach (InputActionAsset asset in Scenes.Assets)
+            {
+                InputAction action = asset.FindAction(path);
+                if (action == null)
+                    continue;
+                if (kind == "release")
+                    action.HostCancel();
+                else
+                    action.HostPerform(ParseValue(value), kind == "hold" ? new HoldInteraction() : null);
+            }
+        }
+
+        private static object ParseValue(string value)
+        {
+            if (value == null)
+                return null;
+            float[] parts = value.Split(',').Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+            return parts.Length == 2 ? new Vector2(parts[0], parts[1]) : (object)parts[0];
+        }
+
+        /// <summary>call NAME Method [arg]: an animation event or a Unity-event call on a named object.</summary>
+        public void Call(string text)
+        {
+            string[] parts = text.Split(' ', 3);
+            Find(parts[0])?.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null);
+        }
+
+        /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both.</summary>
+        public void Contact(string kind, string text)
+        {
+            string[] parts = text.Split(' ');
+            GameObject a = Find(parts[0]), b = Find(parts[1]);
+            if (a == null || b == null)
+                return;
+            string message = "OnTrigger" + char.ToUpper(kind[0]) + kind.Substring(1);
+            a.SendMessage(message, b.GetComponent<Collider>());
+            b.SendMessage(message, a.GetComponent<Collider>());
+        }
+    }
+}

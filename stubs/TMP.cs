@@ -1,0 +1,75 @@
+// Stand-in for TextMesh Pro (TMPro): state only, written from the game's calls; dropdown and input field events really fire.
+using System;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
+    }
+
+    /// <summary>
+    /// Setting value runs onValueChanged when it changes.
+    /// </summary>
+    public class TMP_Dropdown : Selectable
+    {
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        private int current = 0;
+
+        public DropdownEvent onValueChanged = new DropdownEvent();
+
+        public int value
+        {
+            get { return current; }
+            set
+            {
+                if (value == current)
+                {
+                    return;
+                }
+                current = value;
+                onValueChanged.Invoke(current);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Setting text runs onValueChanged when it changes; null is kept as an empty string.
+    /// </summary>
+    public class TMP_InputField : Selectable
+    {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        private string current = "";
+
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+
+        public string text
+        {
+            get { return current; }
+            set
+            {
+                string next = value ?? "";
+                if (next == current)
+                {
+                    return;
+                }
+                current = next;
+                onValueChanged.Invoke(current);
+            }
+        }
+    }
+}
