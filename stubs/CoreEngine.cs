@@ -413,6 +413,30 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As Unity's serializer does, a serialized field never holds null: strings, lists, arrays and serializable classes get an empty value.</summary>
+        internal static void SerializedDefaults(object target, int depth = 0)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType(), false))
+            {
+                Type type = f.FieldType;
+                if (f.GetValue(target) != null || type.Assembly == typeof(Object).Assembly || f.DeclaringType.Assembly == typeof(Object).Assembly)
+                    continue;
+                if (type == typeof(string))
+                    f.SetValue(target, "");
+                else if (type.IsArray)
+                    f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    f.SetValue(target, Activator.CreateInstance(type));
+                else if (type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute)) && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    object value = Activator.CreateInstance(type);
+                    f.SetValue(target, value);
+                    if (depth < 7)
+                        SerializedDefaults(value, depth + 1);
+                }
+            }
+        }
+
         private static void CopyFields(object from, object to, Dictionary<object, object> map, bool all = false)
         {
             foreach (FieldInfo f in SerializedFields(from.GetType(), all))

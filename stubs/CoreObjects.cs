@@ -213,6 +213,7 @@ namespace UnityEngine
                 m_components[0] = replacement;
                 return component;
             }
+            Engine.SerializedDefaults(component);
             m_components.Add(component);
             if (activeInHierarchy)
                 Engine.ActivateComponent(component);

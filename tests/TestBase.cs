@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,21 @@ public abstract class TestBase : IDisposable
         Engine.Reset();
         if (Directory.Exists(dir))
             Directory.Delete(dir, true);
+    }
+
+    protected Host host;
+
+    /// <summary>Starts the example's host (scene 0) in this test's data folder.</summary>
+    protected Host Start()
+    {
+        return host = new Host(dir);
+    }
+
+    /// <summary>Sends input lines to the host, as a user would type them.</summary>
+    protected void Play(params string[] lines)
+    {
+        foreach (string line in lines)
+            host.Run(line);
     }
 
     protected string Profil(int i, string file) => Path.Combine(dir, "Saves", "Profil" + i, file);
