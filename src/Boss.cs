@@ -937,6 +937,7 @@ public class Boss : MonoBehaviour, IEnemy
             {
                 particleSystemDeath.Play();
                 dead = true;
+                SaveManager.instance.SaveBoss(this);
             }
 
             anim.SetBool("IsDead", dead);

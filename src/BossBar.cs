@@ -27,7 +27,7 @@ public class BossBar : MonoBehaviour
             healthBarFillEnd.rectTransform.anchoredPosition = new Vector2(healthBarFill.rectTransform.rect.width * healthBarFill.fillAmount, healthBarFill.rectTransform.anchoredPosition.y);
 
 
-            if (PlayerLV.instance.life <= 0)
+            if (FindAnyObjectByType<Player>().IsDead())
             {
                 bossBar.SetActive(false);
                 boss.isDetected = false;

@@ -38,7 +38,7 @@ public class BossUI : MonoBehaviour
             }
             
             // Clears detection when the player dies, so the boss UI stays off after respawn.
-            if(PlayerLV.instance.life <= 0)
+            if(FindAnyObjectByType<Player>().IsDead())
             {
                 go.SetActive(false);
                 boss.isDetected = false;

@@ -10,10 +10,14 @@ public class LoadScene : MonoBehaviour
 {
     void Start()
     {
-        // Removing before adding keeps a single subscription if Start runs again on a GameEvent
-        // that outlives this object.
+        // The GameEvent outlives this object, so the subscription is removed again in OnDestroy.
         GameEvent.GetInstance().playerDeathEvent -= Restart;
         GameEvent.GetInstance().playerDeathEvent += Restart;
+    }
+
+    private void OnDestroy()
+    {
+        GameEvent.GetInstance().playerDeathEvent -= Restart;
     }
 
     public void Restart()
