@@ -78,6 +78,9 @@ namespace Example
                 case "call":
                     Call(rest);
                     break;
+                case "set":
+                    SetValue(rest);
+                    break;
                 case "enter":
                 case "stay":
                 case "exit":
@@ -140,6 +143,22 @@ namespace Example
                 return null;
             float[] parts = value.Split(',').Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
             return parts.Length == 2 ? new Vector2(parts[0], parts[1]) : (object)parts[0];
+        }
+
+        /// <summary>set NAME VALUE: a user's drag or typing on the named interactable slider, input field or dropdown.</summary>
+        public void SetValue(string text)
+        {
+            string[] parts = text.Split(' ', 2);
+            Selectable control = Find(parts[0])?.GetComponent<Selectable>();
+            string value = parts.Length > 1 ? parts[1] : "";
+            if (control == null || !control.interactable)
+                return;
+            if (control is Slider slider)
+                slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+            else if (control is TMPro.TMP_InputField field)
+                field.text = value;
+            else if (control is TMPro.TMP_Dropdown dropdown)
+                dropdown.value = int.Parse(value);
         }
 
         /// <summary>call NAME Method [arg]: an animation event or a Unity-event call on a named object.</summary>

@@ -91,6 +91,9 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in Engine.Behaviours())
                 Engine.Send(mb, "OnApplicationQuit");
+            // Then the player unloads every object (OnDisable, OnDestroy), where scripts save their settings.
+            foreach (GameObject go in Engine.s_objects.Where(go => go.transform.parent == null && !go.m_isAsset).ToList())
+                Engine.DestroyNow(go);
             PlayerPrefs.Save();
             Engine.QuitRequested = true;
         }

@@ -1,5 +1,6 @@
 // Stand-in for TextMesh Pro (TMPro): state only, written from the game's calls; dropdown and input field events really fire.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -15,7 +16,7 @@ namespace TMPro
     }
 
     /// <summary>
-    /// Setting value runs onValueChanged when it changes.
+    /// Setting value keeps it within the options (when there are any) and runs onValueChanged when it changes.
     /// </summary>
     public class TMP_Dropdown : Selectable
     {
@@ -24,8 +25,20 @@ namespace TMPro
         {
         }
 
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+
+            public OptionData(string text)
+            {
+                this.text = text;
+            }
+        }
+
         private int current = 0;
 
+        public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
 
         public int value
@@ -33,6 +46,8 @@ namespace TMPro
             get { return current; }
             set
             {
+                if (options.Count > 0)
+                    value = Math.Clamp(value, 0, options.Count - 1);
                 if (value == current)
                 {
                     return;
