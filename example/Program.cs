@@ -168,16 +168,21 @@ namespace Example
             Find(parts[0])?.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null);
         }
 
-        /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both.</summary>
+        /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both; an entered
+        /// contact stays (OnTriggerStay each physics step) until exit.</summary>
         public void Contact(string kind, string text)
         {
             string[] parts = text.Split(' ');
             GameObject a = Find(parts[0]), b = Find(parts[1]);
             if (a == null || b == null)
                 return;
+            if (kind == "exit")
+                Physics.HostEndContact(a, b);
             string message = "OnTrigger" + char.ToUpper(kind[0]) + kind.Substring(1);
             a.SendMessage(message, b.GetComponent<Collider>());
             b.SendMessage(message, a.GetComponent<Collider>());
+            if (kind == "enter")
+                Physics.HostBeginContact(a, b);
         }
     }
 }

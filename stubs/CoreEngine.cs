@@ -205,6 +205,7 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in Behaviours())
                     if (mb.m_started && mb.isActiveAndEnabled)
                         Send(mb, "FixedUpdate");
+                Physics.Step(Time.fixedDeltaTime);
                 Time.s_inFixedStep = false;
             }
             foreach (MonoBehaviour mb in Behaviours())

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics (colliders, Rigidbody, Physics queries): no solver; queries are answered from the colliders' world bounds, written from the game's calls.
+// Stand-in for Unity's physics (colliders, Rigidbody, Physics queries), written from the game's calls: queries are answered from the colliders' world bounds; the physics step only moves bodies by their velocity and gravity, rests them on what they fall onto, and keeps the host's lasting trigger contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -144,8 +144,9 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its velocity; position and rotation are the transform's. Nothing integrates the
-    /// velocity: there is no solver.
+    /// Keeps its velocity; position and rotation are the transform's. Each physics step moves it
+    /// by its velocity (with gravity); the only contact solved is resting on top of a solid
+    /// collider it falls onto.
     /// </summary>
     public class Rigidbody : Component
     {
@@ -182,6 +183,51 @@ namespace UnityEngine
                 case ForceMode.Acceleration:
                     velocity = velocity + force * Time.fixedDeltaTime;
                     break;
+            }
+        }
+
+        internal void Step(float dt)
+        {
+            if (isKinematic)
+            {
+                return;
+            }
+            if (useGravity)
+            {
+                velocity = velocity + Physics.gravity * dt;
+            }
+            Vector3 move = velocity * dt;
+            position = position + move;
+            if (move.y >= 0f)
+            {
+                return;
+            }
+            // A solid collider of this body that has just sunk through the top of another solid
+            // collider is put back on it, and the fall stops.
+            foreach (Collider own in GetComponentsInChildren<Collider>())
+            {
+                if (own.isTrigger || !own.enabled || own.attachedRigidbody != this)
+                {
+                    continue;
+                }
+                Vector3 min;
+                Vector3 max;
+                own.GetWorldMinMax(out min, out max);
+                foreach (Collider other in Physics.ActiveColliders())
+                {
+                    Vector3 otherMin;
+                    Vector3 otherMax;
+                    other.GetWorldMinMax(out otherMin, out otherMax);
+                    if (other.isTrigger || other.attachedRigidbody == this || Physics.GetIgnoreCollision(own, other)
+                        || min.x >= otherMax.x || max.x <= otherMin.x || min.z >= otherMax.z || max.z <= otherMin.z
+                        || min.y >= otherMax.y || min.y - move.y < otherMax.y - 1e-4f)
+                    {
+                        continue;
+                    }
+                    position = position + new Vector3(0f, otherMax.y - min.y, 0f);
+                    velocity = new Vector3(velocity.x, 0f, velocity.z);
+                    return;
+                }
             }
         }
     }
@@ -283,7 +329,38 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        private static IEnumerable<Collider> ActiveColliders()
+        private static readonly List<(GameObject, GameObject)> s_contacts = new List<(GameObject, GameObject)>();
+
+        /// <summary>Host-facing: a trigger contact that lasts: OnTriggerStay to both objects each physics step until it ends.</summary>
+        public static void HostBeginContact(GameObject a, GameObject b)
+        {
+            s_contacts.Add((a, b));
+        }
+
+        public static void HostEndContact(GameObject a, GameObject b)
+        {
+            s_contacts.RemoveAll(c => (c.Item1 == a && c.Item2 == b) || (c.Item1 == b && c.Item2 == a));
+        }
+
+        /// <summary>One physics step, after FixedUpdate: the bodies move, then the lasting contacts stay.</summary>
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                body.Step(dt);
+            }
+            s_contacts.RemoveAll(c => c.Item1 == null || c.Item2 == null);
+            foreach ((GameObject a, GameObject b) in s_contacts.ToList())
+            {
+                if (a.activeInHierarchy && b.activeInHierarchy)
+                {
+                    a.SendMessage("OnTriggerStay", b.GetComponent<Collider>());
+                    b.SendMessage("OnTriggerStay", a.GetComponent<Collider>());
+                }
+            }
+        }
+
+        internal static IEnumerable<Collider> ActiveColliders()
         {
             foreach (Collider collider in Object.FindObjectsOfType<Collider>())
             {
