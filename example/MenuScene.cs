@@ -60,7 +60,7 @@ namespace Example
         {
             Managers();
             Obj("EventSystem").Add<EventSystem>();
-            Obj("SoundOnClick").Add<SoundOnClick>().Set("clickEvent", Sound("event:/UI/Click"));
+            SoundOnClick click = Obj("SoundOnClick").Add<SoundOnClick>().Set("clickEvent", Sound("event:/UI/Click"));
             Obj("MenuMusic").Add<FadeInFmod>().Set("fMOD_Event", Sound("event:/Music/Menu")).Set("isplaying", true);
             CinemachineVirtualCamera[] cams = new[] { "CamMain", "CamOptions", "CamLoad", "CamCredits" }
                 .Select(name => Obj(name).Add<CinemachineVirtualCamera>().Set("Priority", 1)).ToArray();
@@ -89,6 +89,8 @@ namespace Example
                 .Set("optionsMenuUI", OptionsPanel(canvas, menu, input))
                 .Set("creditsMenuUI", creditsPanel)
                 .Set("buttonMainMenu", play);
+            foreach (Button button in root.GetComponentsInChildren<Button>(true))
+                button.onClick.AddListener(click.OnClick);
         }
 
         /// <summary>The load screen: the slot-button prefab, New Game, Delete and Return.</summary>
