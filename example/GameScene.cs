@@ -188,7 +188,8 @@ namespace Example
             CinemachineVirtualCamera lockCam = Cam("LockCam");
             lockCam.gameObject.Add<CinemachineCollider>();
             lockCam.gameObject.Add<CinemachineComposer>();
-            GameObject look = Obj("PlayerCamera", rig);
+            // Under the main camera: the boss finds it in Camera.main's children.
+            GameObject look = Obj("PlayerCamera", main.transform);
             Inputs(look, "Camera");
             CinemachineFreeLook freeLook = look.Add<CinemachineFreeLook>();
             freeLook.Follow = player;
@@ -198,14 +199,18 @@ namespace Example
                 .Set("m_inventoryCam", Cam("InventoryCam")).Set("m_obstructedLookAt", Obj("ObstructedLookAt", rig).transform);
         }
 
-        /// <summary>Pause, the in-game menu (MenuAction) with its stats page, and the equipment menu's InventoryManager.</summary>
+        /// <summary>Pause, the in-game menu (MenuAction) with its stats, options and equipment pages, and the equipment
+        /// menu's InventoryManager.</summary>
         private static void Menus(Equipment[] items)
         {
             GameMenus = Obj("MenuCanvas").Add<Canvas>().transform;
             GameObject pauseUI = Obj("PauseUI", GameMenus);
             Pause pause = Obj("Pause").Add<Pause>();
-            pause.Set("PauseUI", pauseUI).Set("buttonPlay", Button("Play", pauseUI.transform, pause.ReturnGame).gameObject)
-                .Set("menuInput", Inputs(pause.gameObject, "Menu"));
+            PlayerInput pauseInput = Inputs(pause.gameObject, "Menu");
+            pauseInput.HostBindEvent("Menu/Cancel", pause.ExitPause);
+            pause.Set("PauseUI", pauseUI).Set("buttonPlay", Button("PauseResume", pauseUI.transform, pause.ReturnGame).gameObject)
+                .Set("menuInput", pauseInput);
+            Button("PauseTitle", pauseUI.transform, pause.BackToMainMenu);
             MenuAction menu = Obj("MenuAction").Add<MenuAction>();
             PlayerInput menuInput = Inputs(menu.gameObject, "Menu");
             menuInput.HostBindEvent("Menu/Open Menu", menu.ActiveMenu);
@@ -218,35 +223,73 @@ namespace Example
             Transform stats = Obj("StatsPage", GameMenus, false).transform;
             Transform inventory = Obj("InventoryPage", GameMenus, false).transform;
             Button("Resume", panel, menu.ReturnGame);
-            Button("Title", panel, menu.BackToMainMenu);
+            // The four grid buttons step 40 units outward on hover (SelectBtnActionMouse) or gamepad focus (SelectBtnAction).
+            Button[] grid = { Button("Options", panel, menu.Option), Button("Stats", panel, menu.MenuStat),
+                Button("Equipment", panel, menu.MenuInventory), Button("Title", panel, menu.BackToMainMenu) };
+            Vector3[] rest = { new Vector3(-127f, -118f, 0f), new Vector3(148f, -118f, 0f), new Vector3(-127f, 154f, 0f), new Vector3(148f, 154f, 0f) };
+            for (int i = 0; i < grid.Length; i++)
+                grid[i].gameObject.Add<SelectBtnActionMouse>().Set("btn", grid[i]).Set("btnImage", grid[i].gameObject.Add<Image>())
+                    .Set("initPos", rest[i]).Set("newPos", rest[i] + new Vector3(Mathf.Sign(rest[i].x) * 40f, Mathf.Sign(rest[i].y) * 40f, 0f))
+                    .Set("newRaycasrPadding", new Vector4(40f, 40f, 40f, 40f));
+            panel.gameObject.Add<SelectBtnAction>().Set("btnOption", grid[0]).Set("btnStats", grid[1]).Set("btnInventory", grid[2]).Set("btnWeapon", grid[3]);
+            SoundParameter sound = options.gameObject.Add<SoundParameter>()
+                .Set("sliderMasterVolume", Slider("MasterVolume", options)).Set("sliderMusicVolume", Slider("MusicVolume", options))
+                .Set("sliderFxVolume", Slider("FxVolume", options)).Set("sliderVoiceVolume", Slider("VoiceVolume", options));
+            Button("ResetSound", options, sound.ResetSound);
             menu.Set("MenuActionUI", panel.gameObject).Set("OptionMenu", options.gameObject).Set("menuStats", stats.gameObject)
                 .Set("menuInventory", inventory.gameObject).Set("menuInput", menuInput)
-                .Set("buttonOption", Button("Options", panel, menu.Option).gameObject)
-                .Set("buttonStats", Button("Stats", panel, menu.MenuStat).gameObject)
-                .Set("boutonInventory", Button("Equipment", panel, menu.MenuInventory).gameObject)
+                .Set("buttonOption", grid[0].gameObject).Set("buttonStats", grid[1].gameObject).Set("boutonInventory", grid[2].gameObject)
                 .Set("buttonOptionMenu", Button("OptionsBack", options, menu.ReturnMenuPause).gameObject)
                 .Set("buttonStatsMenu", Button("StatsBack", stats, menu.ReturnMenuPause).gameObject)
                 .Set("txtReturn", Obj("TxtReturn", panel, false))
                 .Set("uistats", StatLabels(stats.gameObject.Add<UIStatsPlayer>(), stats, "Stats"));
+            Button("EquipmentBack", inventory, menu.ReturnMenuPause);
+            EquipmentMenu(items, inventory);
+        }
 
+        /// <summary>The equipment page: placement buttons, right-hand slot buttons, the item grid and its button prefab,
+        /// the item's name, description and stats; the Inventory map drives it from the keyboard.</summary>
+        private static void EquipmentMenu(Equipment[] items, Transform page)
+        {
             GameObject manager = Obj("InventoryManager");
-            Inputs(manager, "Inventory").enabled = false;
-            Transform weaponStats = Obj("WeaponStats", inventory, false).transform, armorStats = Obj("ArmorStats", inventory, false).transform;
-            Transform slots = Obj("Slots", inventory, false).transform;
+            InventoryManager inv = manager.Add<InventoryManager>();
+            PlayerInput input = Inputs(manager, "Inventory");
+            input.enabled = false;
+            input.HostBindEvent("Inventory/Up", inv.GetUp);
+            input.HostBindEvent("Inventory/Down", inv.GetDown);
+            input.HostBindEvent("Inventory/Left", inv.GetLeft);
+            input.HostBindEvent("Inventory/Right", inv.GetRight);
+            input.HostBindEvent("Inventory/Select", inv.Select);
+            input.HostBindEvent("Inventory/Return", inv.Return);
+            GameObject slots = Obj("RightSlots", page, false);
+            // Slots 1-3 take the next right weapon; the fourth (-1) takes it off.
             for (int i = 0; i < 4; i++)
-                SpriteButton("Slot" + i, slots);
-            GameObject itemButton = Engine.MakeAsset(SpriteButton("ItemButton", null).gameObject);
+            {
+                int slot = i < 3 ? i : -1;
+                SpriteButton(i < 3 ? "RightSlot" + (i + 1) : "RightSlotNone", slots.transform, () => inv.CaseSelected(slot));
+            }
+            GameObject itemButton = Engine.MakeAsset(Obj("ItemButton"));
+            itemButton.Add<ButtonSelect>();
+            itemButton.Add<Image>();
+            itemButton.Add<ButtonSpriteChange>().Set("highLightTex", new Texture2D(1, 1)).Set("baseTex", new Texture2D(1, 1));
             itemButton.Add<InventoryButton>().Set("slotsTex", Enumerable.Range(0, 4).Select(i => new Texture2D(1, 1)).ToArray());
-            GameInventory = manager.Add<InventoryManager>().Set("inventoryUI", inventory.gameObject).Set("grid", Obj("Grid", inventory))
-                .Set("itemName", Text("ItemName", inventory)).Set("itemDescription", Text("ItemDescription", inventory))
+            Transform weaponStats = Obj("WeaponStats", page, false).transform, armorStats = Obj("ArmorStats", page, false).transform;
+            // The chest holds the leggings, so they are not in the starting inventory.
+            inv.Set("inventoryUI", page.gameObject).Set("grid", Obj("Grid", page))
+                .Set("chestplateButtonCh", SpriteButton("EquipChestplate", page, () => { inv.SelectTypeArmor(0); inv.CanBeReplaced(0); }))
+                .Set("leggingsButtonCh", SpriteButton("EquipLeggings", page, () => { inv.SelectTypeArmor(1); inv.CanBeReplaced(0); }))
+                .Set("weaponLeftButtonCh", SpriteButton("EquipLeftHand", page, () => { inv.SideWeaponSelected(0); inv.CanBeReplaced(1); }))
+                .Set("weaponRightButtonCh", SpriteButton("EquipRightHand", page, () => { inv.SideWeaponSelected(1); inv.CanBeReplaced(1); slots.SetActive(true); }))
+                .Set("itemName", Text("ItemName", page)).Set("itemDescription", Text("ItemDescription", page))
                 .Set("weaponStats", weaponStats.gameObject).Set("weaponPhy", Text("WeaponPhysic", weaponStats))
                 .Set("weaponCritic", Text("WeaponCritic", weaponStats)).Set("weaponWeight", Text("WeaponWeight", weaponStats))
                 .Set("armorStats", armorStats.gameObject).Set("armorDefense", Texts(armorStats, "Armor", "Physic", "Strike", "Slash", "Pierce"))
-                .Set("armorWeight", Text("ArmorWeight", armorStats)).Set("slotsChoice", slots.gameObject).Set("newButton", itemButton)
-                .Set("equipments", items.ToList())
+                .Set("armorWeight", Text("ArmorWeight", armorStats)).Set("slotsChoice", slots).Set("newButton", itemButton)
+                .Set("equipments", items.Where(item => item.name != "Leggings").ToList())
                 .Set("equipedWeaponLeft", new Equipment[] { Item<Weapon>(items, "Revolver") })
                 .Set("equipedWeaponRight", new Equipment[] { Item<Weapon>(items, "Sword"), Item<Weapon>(items, "Hammer"), null })
-                .Set("equipedChestplate", Item<Armor>(items, "Chestplate")).Set("equipedLeggings", Item<Armor>(items, "Leggings"));
+                .Set("equipedChestplate", Item<Armor>(items, "Chestplate")).Set("equipedLeggings", null);
+            GameInventory = inv;
         }
 
         /// <summary>A campfire: its trigger, light, particles, sound, respawn point, texts, rest menu and level-up panel.</summary>

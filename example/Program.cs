@@ -81,6 +81,9 @@ namespace Example
                 case "set":
                     SetValue(rest);
                     break;
+                case "clip":
+                    Clip(rest);
+                    break;
                 case "enter":
                 case "stay":
                 case "exit":
@@ -166,6 +169,13 @@ namespace Example
         {
             string[] parts = text.Split(' ', 3);
             Find(parts[0])?.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null);
+        }
+
+        /// <summary>clip NAME LAYER CLIP: the clip a layer of the named object's Animator is playing now.</summary>
+        public void Clip(string text)
+        {
+            string[] parts = text.Split(' ');
+            Find(parts[0])?.GetComponent<Animator>().SetPlayingClip(int.Parse(parts[1]), parts[2]);
         }
 
         /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both; an entered

@@ -22,6 +22,7 @@ public class TeleportationManager : MonoBehaviour
     List<CampFire> campFireActive;
     string actualCampFire;
     string lastCampFire;
+    string menuCampFire;
 
     PlayerCamera playerCamera;
     Player player;
@@ -158,6 +159,7 @@ public class TeleportationManager : MonoBehaviour
     public void PrepareMenu(string _actualCF)
     {
         actualCampFire = _actualCF;
+        menuCampFire = _actualCF;
 
         // Active le MENU
         parentMenu.GetComponentInParent<Canvas>(true).gameObject.SetActive(true);
@@ -199,8 +201,9 @@ public class TeleportationManager : MonoBehaviour
             Destroy(a.gameObject);
             tpButtons.Remove(a.gameObject);
         }
-        // First() throws if no discovered rest point has the current name.
-        campFireActive.Where(x => x.GetCampFireName() == actualCampFire).First().gameObject.GetComponent<UICampFire>()
+        // The campfire whose menu opened this one (after a teleport actualCampFire is the destination); First() throws
+        // if no discovered rest point has that name.
+        campFireActive.Where(x => x.GetCampFireName() == menuCampFire).First().gameObject.GetComponent<UICampFire>()
             .TPQuit();
 
     }

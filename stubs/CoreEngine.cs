@@ -420,7 +420,7 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(target.GetType(), false))
             {
                 Type type = f.FieldType;
-                if (f.GetValue(target) != null || type.Assembly == typeof(Object).Assembly || f.DeclaringType.Assembly == typeof(Object).Assembly)
+                if (f.GetValue(target) != null || (type.Assembly == typeof(Object).Assembly && !type.IsArray) || f.DeclaringType.Assembly == typeof(Object).Assembly)
                     continue;
                 if (type == typeof(string))
                     f.SetValue(target, "");

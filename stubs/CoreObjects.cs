@@ -195,7 +195,14 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            var component = (Component)Activator.CreateInstance(type);
+            // A script with no parameterless constructor is made without running one of its own, as the engine does;
+            // its base classes' constructor still runs.
+            Type made = type;
+            while (made.GetConstructor(Type.EmptyTypes) == null)
+                made = made.BaseType;
+            var component = (Component)(made == type ? Activator.CreateInstance(type) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type));
+            if (made != type)
+                made.GetConstructor(Type.EmptyTypes).Invoke(component, null);
             component.m_gameObject = this;
             if (component is Transform replacement)
             {

@@ -352,10 +352,12 @@ namespace UnityEngine
             s_contacts.RemoveAll(c => c.Item1 == null || c.Item2 == null);
             foreach ((GameObject a, GameObject b) in s_contacts.ToList())
             {
-                if (a.activeInHierarchy && b.activeInHierarchy)
+                Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+                // A disabled collider touches nothing.
+                if (a.activeInHierarchy && b.activeInHierarchy && ca?.enabled != false && cb?.enabled != false)
                 {
-                    a.SendMessage("OnTriggerStay", b.GetComponent<Collider>());
-                    b.SendMessage("OnTriggerStay", a.GetComponent<Collider>());
+                    a.SendMessage("OnTriggerStay", cb);
+                    b.SendMessage("OnTriggerStay", ca);
                 }
             }
         }
