@@ -17,7 +17,7 @@ namespace Example
     {
         public static int Main(string[] args)
         {
-            var host = new Host();
+            var host = new Host(args.Length > 0 ? args[0] : null);
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
                 host.Run(line);

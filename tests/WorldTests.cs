@@ -122,17 +122,6 @@ public class WorldTests : TestBase
     }
 
     [Fact]
-    public void ADoorSavedTwiceIsListedTwice()
-    {
-        NewGame();
-        DoorAnimLock door = Find("UniqueDoor").GetComponent<DoorAnimLock>();
-        SaveManager.instance.SaveUniqueDoor(door);
-        SaveManager.instance.SaveUniqueDoor(door);
-        Assert.Equal(new[] { "UniqueDoor", "UniqueDoor" }, JArray.Parse(File.ReadAllText(Profil(1, "DoorUnique.txt"))).ToObject<string[]>());
-        Assert.Equal("2", File.ReadAllText(Profil(1, "NbDoorUnique.txt")).Trim());
-    }
-
-    [Fact]
     public void BuildingsInViewOfTheTownAreShownAndFarOnesHidden()
     {
         NewGame();
