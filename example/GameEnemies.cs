@@ -14,15 +14,6 @@ namespace Example
     {
         static partial void GameEnemies()
         {
-            // The revolver prefab's muzzle (its data file holds no children): the shoot point and the flash.
-            Revolver revolver = Resources.LoadAll<Revolver>("Equipment/")[0];
-            if (revolver.ShootPoint == null)
-            {
-                Transform muzzle = Obj("ShootPoint", revolver.transform).transform;
-                muzzle.localPosition = new Vector3(0f, 1.5f, 0.3f);
-                Obj("MuzzleFlash", muzzle).Add<UnityEngine.VFX.VisualEffect>();
-                revolver.Set("m_shootPoint", muzzle);
-            }
             Mob("Mob1", new Vector3(0f, 0f, 45f), 180f);
             Mob("Mob2", new Vector3(8f, 0f, 45f), 0f);
             GameObject spawner = Obj("MobSpawner");

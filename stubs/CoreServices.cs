@@ -190,6 +190,8 @@ namespace UnityEngine
                 go.m_activeSelf = (bool)data["active"];
             if (data["position"] != null)
                 go.transform.localPosition = data["position"].ToObject<Vector3>();
+            foreach (JObject child in data["children"] ?? new JArray())
+                Build(child).transform.SetParent(go.transform, false);
             foreach (JObject entry in data["components"] ?? new JArray())
             {
                 Type type = FindType((string)entry["type"]);
@@ -197,8 +199,6 @@ namespace UnityEngine
                 foreach (KeyValuePair<string, JToken> field in (JObject)entry["fields"] ?? new JObject())
                     SetMember(component, field.Key, field.Value);
             }
-            foreach (JObject child in data["children"] ?? new JArray())
-                Build(child).transform.SetParent(go.transform, false);
             return go;
         }
 
@@ -208,6 +208,13 @@ namespace UnityEngine
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 FieldInfo field = t.GetField(name, flags);
+                if (field != null && typeof(Object).IsAssignableFrom(field.FieldType))
+                {
+                    // A reference to an object of the prefab is the path of that child ("Muzzle" or "Arm/Hand").
+                    Transform child = ((Component)target).transform.Find((string)value);
+                    field.SetValue(target, field.FieldType == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(field.FieldType));
+                    return;
+                }
                 if (field != null)
                 {
                     field.SetValue(target, value.ToObject(field.FieldType));
