@@ -28,10 +28,7 @@ namespace Cinemachine
     {
         public enum Stage
         {
-            Body,
-            Aim,
-            Noise,
-            Finalize
+            Aim
         }
     }
 

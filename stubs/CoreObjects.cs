@@ -24,11 +24,6 @@ namespace UnityEngine
 
         public virtual string name { get => m_name; set => m_name = value; }
 
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.m_destroyed;
@@ -75,11 +70,6 @@ namespace UnityEngine
             Engine.s_toDestroy.Add(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -95,11 +85,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Engine.Clone(original, parent, null, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return Engine.Clone(original, parent, null, null, worldPositionStays);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -126,19 +111,10 @@ namespace UnityEngine
         {
             return FindObjectOfType<T>();
         }
-
-        public static T FindFirstObjectByType<T>() where T : Object
-        {
-            return FindObjectOfType<T>();
-        }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new()
-        {
-            return new T();
-        }
     }
 
     public class GameObject : Object
@@ -237,17 +213,6 @@ namespace UnityEngine
             return m_components.FirstOrDefault(type.IsInstanceOfType);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_components.OfType<T>().ToArray();
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy)
@@ -283,14 +248,6 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-                list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
         /// <summary>Calls the named method on every script of this object (used by the host for animation events).</summary>
         public void SendMessage(string methodName, object value = null)
         {
@@ -302,16 +259,6 @@ namespace UnityEngine
         {
             return Engine.s_objects.FirstOrDefault(go => go && go.name == name && go.activeInHierarchy);
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.s_objects.FirstOrDefault(go => go && go.tag == tag && go.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
     }
 
     public class Component : Object
@@ -320,20 +267,15 @@ namespace UnityEngine
 
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject.transform;
-        public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
 
         public override string name { get => m_gameObject.name; set => m_gameObject.name = value; }
 
         public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-        public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => m_gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -386,10 +328,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     public class MonoBehaviour : Behaviour
     {
         internal bool m_awoken, m_onEnabled, m_started;
@@ -411,18 +349,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in Engine.s_coroutines.Where(c => c.m_owner == this && c.m_root == routine))
-                c.m_done = true;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.m_done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.s_coroutines.Where(c => ReferenceEquals(c.m_owner, this)))
                 c.m_done = true;
         }
 

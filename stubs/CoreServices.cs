@@ -16,16 +16,14 @@ namespace UnityEngine
         private static float s_deltaTime;
 
         public static float time { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float deltaTime => s_inFixedStep ? fixedDeltaTime : s_deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             s_deltaTime = dt * timeScale;
             time += s_deltaTime;
         }
@@ -46,26 +44,12 @@ namespace UnityEngine
             Console.WriteLine(message ?? "Null");
         }
 
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
-        public static void LogError(object message)
-        {
-            Log(message);
-        }
-
         public static void LogException(Exception exception)
         {
             Log(exception.GetType().Name + ": " + exception.Message + " " + exception.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
         }
 
         public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 direction)
         {
         }
     }
@@ -84,8 +68,6 @@ namespace UnityEngine
                 PlayerPrefs.Reload();
             }
         }
-
-        public static bool isPlaying => true;
 
         public static void Quit()
         {
@@ -128,7 +110,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
         public static void SetString(string key, string value) => Values[key] = value;
@@ -148,7 +129,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> s_loaded = new Dictionary<string, GameObject>();
 
         /// <summary>The folder holding the prefab data files (Resources/ beside the program).</summary>
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string Root { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>Reads every prefab file (JSON: name, components with their fields, children) under Resources/path.</summary>
         public static T[] LoadAll<T>(string path) where T : Object

@@ -33,11 +33,9 @@ namespace UnityEngine
 
         public Vector3 lossyScale => m_parent == null ? localScale : Mul(m_parent.lossyScale, localScale);
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         private static Vector3 Mul(Vector3 a, Vector3 b)
         {

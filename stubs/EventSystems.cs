@@ -21,14 +21,6 @@ namespace UnityEngine.EventSystems
                 enabledSystems.RemoveAll(system => system == null);
                 return enabledSystems.Count > 0 ? enabledSystems[0] : null;
             }
-            set
-            {
-                enabledSystems.Remove(value);
-                if (value != null)
-                {
-                    enabledSystems.Insert(0, value);
-                }
-            }
         }
 
         public GameObject currentSelectedGameObject
@@ -57,19 +49,10 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-            currentEventSystem = eventSystem;
-        }
-
-        public EventSystem currentEventSystem { get; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
     }
 
     public interface IPointerEnterHandler

@@ -34,7 +34,6 @@ namespace FMOD.Studio
         public int StartCount;
         public bool Released;
         public Transform AttachedTransform;
-        public Rigidbody AttachedRigidbody;
         public readonly Dictionary<string, float> Parameters = new Dictionary<string, float>();
     }
 
@@ -49,8 +48,6 @@ namespace FMOD.Studio
         }
 
         public EventInstanceState Data => state;
-        public string Path => state == null ? null : state.Path;
-        public Transform AttachedTransform => state == null ? null : state.AttachedTransform;
 
         public bool isValid()
         {
@@ -99,32 +96,10 @@ namespace FMOD.Studio
             state.Parameters[name] = value;
             return RESULT.OK;
         }
-
-        public RESULT getParameterByName(string name, out float value)
-        {
-            value = 0f;
-            if (!isValid())
-            {
-                return RESULT.ERR_INVALID_HANDLE;
-            }
-            state.Parameters.TryGetValue(name, out value);
-            return RESULT.OK;
-        }
-
-        public RESULT release()
-        {
-            if (!isValid())
-            {
-                return RESULT.ERR_INVALID_HANDLE;
-            }
-            state.Released = true;
-            return RESULT.OK;
-        }
     }
 
     public class BusState
     {
-        public string Path;
         public float Volume = 1f;
     }
 
@@ -138,13 +113,7 @@ namespace FMOD.Studio
             this.state = state;
         }
 
-        public string Path => state == null ? null : state.Path;
         public float Volume => state == null ? 0f : state.Volume;
-
-        public bool isValid()
-        {
-            return state != null;
-        }
 
         public RESULT setVolume(float volume)
         {
@@ -153,17 +122,6 @@ namespace FMOD.Studio
                 return RESULT.ERR_INVALID_HANDLE;
             }
             state.Volume = volume;
-            return RESULT.OK;
-        }
-
-        public RESULT getVolume(out float volume)
-        {
-            if (state == null)
-            {
-                volume = 0f;
-                return RESULT.ERR_INVALID_HANDLE;
-            }
-            volume = state.Volume;
             return RESULT.OK;
         }
     }
@@ -176,16 +134,12 @@ namespace FMODUnity
     [Serializable]
     public struct EventReference
     {
-        public Guid Guid;
         public string Path;
     }
 
     public static class RuntimeManager
     {
         private static readonly Dictionary<string, Bus> buses = new Dictionary<string, Bus>();
-
-        // Every bus asked for so far, by path, so the host and tests can read volumes.
-        public static IReadOnlyDictionary<string, Bus> Buses => buses;
 
         public static EventInstance CreateInstance(EventReference eventReference)
         {
@@ -201,7 +155,6 @@ namespace FMODUnity
                 return;
             }
             instance.Data.AttachedTransform = transform;
-            instance.Data.AttachedRigidbody = rigidBody;
         }
 
         public static Bus GetBus(string path)
@@ -210,7 +163,6 @@ namespace FMODUnity
             if (!buses.TryGetValue(path, out bus))
             {
                 BusState state = new BusState();
-                state.Path = path;
                 bus = new Bus(state);
                 buses[path] = bus;
             }

@@ -19,42 +19,24 @@ namespace UnityEngine.InputSystem
         Canceled
     }
 
-    public enum InputActionType
-    {
-        Value,
-        Button,
-        PassThrough
-    }
-
     public interface IInputInteraction
     {
     }
 
     public interface IInputActionCollection : IEnumerable<InputAction>
     {
-        void Enable();
-        void Disable();
     }
 
     public interface IInputActionCollection2 : IInputActionCollection
     {
-        IEnumerable<InputBinding> bindings { get; }
-        InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false);
     }
 
     public struct InputBinding
     {
-        public string name;
         public string id;
-        public string path;
         public string overridePath;
-        public string interactions;
-        public string groups;
         public string action;
-        public bool isComposite;
-        public bool isPartOfComposite;
 
-        public string effectivePath => string.IsNullOrEmpty(overridePath) ? path : overridePath;
         public bool hasOverrides => overridePath != null;
     }
 
@@ -69,8 +51,6 @@ namespace UnityEngine.InputSystem
 
         public IEnumerable<InputBinding> bindings => m_maps.SelectMany(m => m.m_bindings);
 
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId, true);
-
         // Reads a Unity .inputactions file: {"name", "maps": [{"name", "actions": [...], "bindings": [...]}]}.
         public static InputActionAsset FromJson(string json)
         {
@@ -82,25 +62,16 @@ namespace UnityEngine.InputSystem
                 var map = new InputActionMap((string)jmap["name"]) { asset = asset };
                 foreach (JObject ja in (jmap["actions"] as JArray ?? new JArray()).OfType<JObject>())
                 {
-                    InputActionType type;
-                    Enum.TryParse((string)ja["type"] ?? "Value", true, out type);
-                    var action = new InputAction((string)ja["name"], type, (string)ja["expectedControlType"]);
-                    action.interactions = (string)ja["interactions"] ?? "";
+                    var action = new InputAction((string)ja["name"], (string)ja["expectedControlType"]);
                     map.AddAction(action);
                 }
                 foreach (JObject jb in (jmap["bindings"] as JArray ?? new JArray()).OfType<JObject>())
                 {
                     map.m_bindings.Add(new InputBinding
                     {
-                        name = (string)jb["name"] ?? "",
                         // A binding without an id gets one from its place in the file, so it stays the same between loads.
                         id = (string)jb["id"] ?? map.name + ":" + map.m_bindings.Count,
-                        path = (string)jb["path"] ?? "",
-                        interactions = (string)jb["interactions"] ?? "",
-                        groups = (string)jb["groups"] ?? "",
-                        action = (string)jb["action"] ?? "",
-                        isComposite = (bool?)jb["isComposite"] ?? false,
-                        isPartOfComposite = (bool?)jb["isPartOfComposite"] ?? false
+                        action = (string)jb["action"] ?? ""
                     });
                 }
                 asset.m_maps.Add(map);
@@ -128,18 +99,6 @@ namespace UnityEngine.InputSystem
             if (action == null && throwIfNotFound)
                 throw new KeyNotFoundException("Cannot find action '" + actionNameOrId + "' in '" + name + "'");
             return action;
-        }
-
-        public void Enable()
-        {
-            foreach (InputActionMap map in m_maps)
-                map.Enable();
-        }
-
-        public void Disable()
-        {
-            foreach (InputActionMap map in m_maps)
-                map.Disable();
         }
 
         public IEnumerator<InputAction> GetEnumerator()
@@ -170,8 +129,6 @@ namespace UnityEngine.InputSystem
 
         public string name { get; }
         public InputActionAsset asset { get; internal set; }
-        public ReadOnlyArray<InputAction> actions => new ReadOnlyArray<InputAction>(m_actions.ToArray());
-        public IEnumerable<InputBinding> bindings => m_bindings;
         public bool enabled => m_actions.Any(a => a.enabled);
 
         public event Action<InputAction.CallbackContext> actionTriggered;
@@ -227,24 +184,18 @@ namespace UnityEngine.InputSystem
         private object m_value;
         private IInputInteraction m_interaction;
 
-        public InputAction(string name = null, InputActionType type = InputActionType.Value, string expectedControlType = null)
+        public InputAction(string name = null, string expectedControlType = null)
         {
             this.name = name ?? "";
-            this.type = type;
             this.expectedControlType = expectedControlType;
         }
 
         public string name { get; }
-        public InputActionType type { get; }
         public string expectedControlType { get; }
-        public string interactions { get; internal set; } = "";
         public InputActionMap actionMap { get; internal set; }
         public bool enabled { get; private set; }
         public InputActionPhase phase { get; private set; } = InputActionPhase.Disabled;
         public bool inProgress => phase == InputActionPhase.Started || phase == InputActionPhase.Performed;
-
-        public ReadOnlyArray<InputBinding> bindings =>
-            new ReadOnlyArray<InputBinding>(actionMap == null ? new InputBinding[0] : actionMap.m_bindings.Where(b => b.action == name).ToArray());
 
         public event Action<CallbackContext> started;
         public event Action<CallbackContext> performed;
@@ -355,9 +306,7 @@ namespace UnityEngine.InputSystem
             public InputAction action { get; }
             public InputActionPhase phase { get; }
             public IInputInteraction interaction { get; }
-            public bool started => phase == InputActionPhase.Started;
             public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
 
             public T ReadValue<T>() where T : struct
             {
@@ -437,12 +386,6 @@ namespace UnityEngine.InputSystem
 namespace UnityEngine.InputSystem.Interactions
 {
     public class HoldInteraction : IInputInteraction
-    {
-        public float duration;
-        public float pressPoint;
-    }
-
-    public class TapInteraction : IInputInteraction
     {
     }
 }

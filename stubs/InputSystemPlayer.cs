@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.InputSystem.Controls;
-using UnityEngine.InputSystem.Utilities;
 
 namespace UnityEngine.InputSystem
 {
@@ -18,9 +17,6 @@ namespace UnityEngine.InputSystem
 
         public string defaultActionMap;
 
-        // The enabled PlayerInputs.
-        public static ReadOnlyArray<PlayerInput> all => new ReadOnlyArray<PlayerInput>(s_all.ToArray());
-
         public InputActionAsset actions
         {
             get => m_actions;
@@ -28,7 +24,7 @@ namespace UnityEngine.InputSystem
             {
                 if (ReferenceEquals(m_actions, value))
                     return;
-                // While enabled (listed in all), the old asset is let go and the new one activated.
+                // While enabled (listed in s_all), the old asset is let go and the new one activated.
                 bool wasHooked = s_all.Contains(this);
                 if (wasHooked)
                     OnDisable();
@@ -48,15 +44,6 @@ namespace UnityEngine.InputSystem
                     return null;
                 return m_currentMapName != null ? m_actions.FindActionMap(m_currentMapName) : DefaultMap();
             }
-            set
-            {
-                bool active = inputIsActive;
-                if (active)
-                    currentActionMap.Disable();
-                m_currentMapName = value?.name;
-                if (active)
-                    value?.Enable();
-            }
         }
 
         public bool inputIsActive => currentActionMap != null && currentActionMap.enabled;
@@ -69,11 +56,6 @@ namespace UnityEngine.InputSystem
         public void DeactivateInput()
         {
             currentActionMap?.Disable();
-        }
-
-        public void SwitchCurrentActionMap(string mapNameOrId)
-        {
-            currentActionMap = m_actions.FindActionMap(mapNameOrId, true);
         }
 
         // Host-facing: bind "Map/Action" (exact names) to a handler, as an entry of the inspector's event list. It runs for
@@ -122,26 +104,16 @@ namespace UnityEngine.InputSystem
     public class InputControl
     {
         public string name { get; set; }
-        public string layout { get; set; }
-        public InputDevice device { get; internal set; }
     }
 
     public class InputDevice : InputControl
     {
     }
 
-    // No gamepad is connected here: current stays null unless the host sets one.
+    // No gamepad is connected here: current stays null.
     public class Gamepad : InputDevice
     {
-        public Gamepad(string layout = "Gamepad")
-        {
-            name = this.layout = layout;
-            device = this;
-            buttonSouth = new ButtonControl { name = "buttonSouth", layout = "Button", device = this };
-            dpad = new DpadControl(this);
-        }
-
-        public static Gamepad current { get; set; }
+        public static Gamepad current { get; }
 
         public ButtonControl buttonSouth { get; }
         public DpadControl dpad { get; }
@@ -151,18 +123,14 @@ namespace UnityEngine.InputSystem
     {
         public Mouse()
         {
-            name = layout = "Mouse";
-            device = this;
+            name = "Mouse";
         }
 
-        public static Mouse current { get; set; } = new Mouse();
+        public static Mouse current { get; } = new Mouse();
 
-        // Where WarpCursorPosition last put the cursor (no cursor is moved here).
-        public Vector2 warpedPosition { get; private set; }
-
+        // No cursor is moved here.
         public void WarpCursorPosition(Vector2 position)
         {
-            warpedPosition = position;
         }
     }
 
@@ -198,25 +166,13 @@ namespace UnityEngine.InputSystem
 
 namespace UnityEngine.InputSystem.Controls
 {
-    // Press state is set by the host.
     public class ButtonControl : InputControl
     {
-        public bool wasPressedThisFrame { get; set; }
+        public bool wasPressedThisFrame { get; }
     }
 
     public class DpadControl : InputControl
     {
-        internal DpadControl(InputDevice device)
-        {
-            name = "dpad";
-            layout = "Dpad";
-            this.device = device;
-            up = new ButtonControl { name = "up", layout = "Button", device = device };
-            down = new ButtonControl { name = "down", layout = "Button", device = device };
-            left = new ButtonControl { name = "left", layout = "Button", device = device };
-            right = new ButtonControl { name = "right", layout = "Button", device = device };
-        }
-
         public ButtonControl up { get; }
         public ButtonControl down { get; }
         public ButtonControl left { get; }
@@ -237,6 +193,5 @@ namespace UnityEngine.InputSystem.UI
     // Only the namespace is imported by the scripts (MenuAction); UI navigation is driven by the host.
     public class InputSystemUIInputModule : MonoBehaviour
     {
-        public InputActionAsset actionsAsset { get; set; }
     }
 }

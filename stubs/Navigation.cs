@@ -6,7 +6,6 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position;
-        public bool hit;
     }
 
     public static class NavMesh
@@ -18,7 +17,6 @@ namespace UnityEngine.AI
         {
             hit = new NavMeshHit();
             hit.position = sourcePosition;
-            hit.hit = true;
             return true;
         }
     }
@@ -38,17 +36,6 @@ namespace UnityEngine.AI
         private Vector3 m_destination;
         private bool m_hasPath;
         private float m_remainingDistance;
-
-        public Vector3 destination
-        {
-            get { return m_destination; }
-            set { SetDestination(value); }
-        }
-
-        public bool hasPath
-        {
-            get { return m_hasPath; }
-        }
 
         public float remainingDistance
         {

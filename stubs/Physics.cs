@@ -163,7 +163,6 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return transform.rotation; }
             set { transform.rotation = value; }
         }
 

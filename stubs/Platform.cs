@@ -21,8 +21,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
@@ -45,8 +44,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Legacy input fed by the host: axes hold the value set until it changes; a pressed key is
-    /// "down" until the end of the frame (EndFrame, called by the frame loop). Keys use Unity's
+    /// Legacy input: nothing feeds it here, so axes read 0 and no key is down; key presses are
+    /// cleared at the end of each frame (EndFrame, called by the frame loop). Keys use Unity's
     /// key names: "e", "k", "[0]" (keypad 0), "p", "left", "right".
     /// </summary>
     public static class Input
@@ -70,33 +69,9 @@ namespace UnityEngine
             return s_keysDown.Contains(KeyName(key));
         }
 
-        /// <summary>Host-facing: sets an axis ("Mouse X", "Horizontal"...) until changed.</summary>
-        public static void SetAxis(string axisName, float value)
-        {
-            s_axes[axisName] = value;
-        }
-
-        /// <summary>Host-facing: the key is down for the current frame.</summary>
-        public static void PressKey(string name)
-        {
-            s_keysDown.Add(name.ToLowerInvariant());
-        }
-
-        public static void PressKey(KeyCode key)
-        {
-            s_keysDown.Add(KeyName(key));
-        }
-
         /// <summary>Called by the frame loop after a frame: clears this frame's key presses.</summary>
         public static void EndFrame()
         {
-            s_keysDown.Clear();
-        }
-
-        /// <summary>Host-facing: clears axes and keys (a new run).</summary>
-        public static void ResetAll()
-        {
-            s_axes.Clear();
             s_keysDown.Clear();
         }
 
@@ -127,33 +102,24 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public readonly float height;
-
         public SpaceAttribute(float height)
         {
-            this.height = height;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 
@@ -161,7 +127,5 @@ namespace UnityEngine
     public class CreateAssetMenuAttribute : Attribute
     {
         public string fileName;
-        public string menuName;
-        public int order;
     }
 }

@@ -28,11 +28,8 @@ namespace TMPro
         [Serializable]
         public class OptionData
         {
-            public string text;
-
             public OptionData(string text)
             {
-                this.text = text;
             }
         }
 

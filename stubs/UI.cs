@@ -8,8 +8,7 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceCamera
     }
 
     public class Canvas : Behaviour
@@ -80,10 +79,6 @@ namespace UnityEngine.UI
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite;
-        public Sprite pressedSprite;
-        public Sprite selectedSprite;
-        public Sprite disabledSprite;
     }
 
     public class Selectable : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
@@ -105,14 +100,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerExit(PointerEventData eventData)
         {
         }
-
-        public virtual void Select()
-        {
-            if (EventSystem.current != null)
-            {
-                EventSystem.current.SetSelectedGameObject(gameObject);
-            }
-        }
     }
 
     public class Button : Selectable
@@ -126,7 +113,7 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// Setting value clamps it to [minValue, maxValue] and runs onValueChanged when it changes.
+    /// Setting value clamps it between 0 and maxValue and runs onValueChanged when it changes.
     /// </summary>
     public class Slider : Selectable
     {
@@ -141,19 +128,8 @@ namespace UnityEngine.UI
 
         public SliderEvent onValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get { return min; }
-            set
-            {
-                min = value;
-                this.value = current;
-            }
-        }
-
         public float maxValue
         {
-            get { return max; }
             set
             {
                 max = value;
@@ -196,16 +172,12 @@ namespace UnityEngine.UI
     /// </summary>
     public class ScrollRect : MonoBehaviour
     {
-        private float vertical = 1f;
-
         public Scrollbar verticalScrollbar;
 
         public float verticalNormalizedPosition
         {
-            get { return verticalScrollbar != null ? verticalScrollbar.value : vertical; }
             set
             {
-                vertical = value;
                 if (verticalScrollbar != null)
                 {
                     verticalScrollbar.value = value;
