@@ -7,41 +7,34 @@ namespace Example
 {
     public static class Wire
     {
-        /// <summary>Sets a field (serialized or not) or property by name, as a scene's saved value would.</summary>
-        public static T Set<T>(this T target, string member, object value)
+        /// <summary>The field (serialized or not) or property of that name, on the type or a base type.</summary>
+        private static MemberInfo Member(object target, string member)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
-                FieldInfo field = t.GetField(member, flags);
-                if (field != null)
-                {
-                    field.SetValue(target, value);
-                    return target;
-                }
-                PropertyInfo property = t.GetProperty(member, flags);
-                if (property != null && property.CanWrite)
-                {
-                    property.SetValue(target, value);
-                    return target;
-                }
+                MemberInfo found = (MemberInfo)t.GetField(member, flags) ?? t.GetProperty(member, flags);
+                if (found != null)
+                    return found;
             }
             throw new MissingMemberException(target.GetType().Name, member);
         }
 
+        /// <summary>Sets a field or property by name, as a scene's saved value would.</summary>
+        public static T Set<T>(this T target, string member, object value)
+        {
+            MemberInfo found = Member(target, member);
+            if (found is FieldInfo field)
+                field.SetValue(target, value);
+            else
+                ((PropertyInfo)found).SetValue(target, value);
+            return target;
+        }
+
         public static T Get<T>(this object target, string member)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(member, flags);
-                if (field != null)
-                    return (T)field.GetValue(target);
-                PropertyInfo property = t.GetProperty(member, flags);
-                if (property != null)
-                    return (T)property.GetValue(target);
-            }
-            throw new MissingMemberException(target.GetType().Name, member);
+            MemberInfo found = Member(target, member);
+            return (T)(found is FieldInfo field ? field.GetValue(target) : ((PropertyInfo)found).GetValue(target));
         }
 
         /// <summary>A new GameObject under a parent (or at the root).</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
         internal static readonly List<Object> s_toDestroy = new List<Object>();
         internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-        internal static int s_loadingScene;
         private static int s_deferDepth;
         private static readonly List<GameObject> s_deferred = new List<GameObject>();
         private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();

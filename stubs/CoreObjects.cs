@@ -123,7 +123,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
         internal bool m_isAsset;
-        internal int m_scene;
 
         public GameObject() : this("New Game Object")
         {
@@ -132,7 +131,6 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            m_scene = Engine.s_loadingScene;
             Engine.s_objects.Add(this);
             m_components.Add(new Transform { m_gameObject = this });
             foreach (Type type in components)

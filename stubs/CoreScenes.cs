@@ -46,7 +46,6 @@ namespace UnityEngine.SceneManagement
         private static readonly List<Entry> s_scenes = new List<Entry>();
         private static readonly List<Pending> s_pending = new List<Pending>();
         private static Scene s_active;
-        private static int s_handle;
 
         /// <summary>Host: makes a scene known under its build index and name.</summary>
         public static void Register(int buildIndex, string name, Action build)
@@ -99,7 +98,6 @@ namespace UnityEngine.SceneManagement
                 if (load.mode == LoadSceneMode.Single)
                     foreach (GameObject go in Engine.s_objects.Where(go => go.transform.parent == null && !go.m_keepOnLoad && !go.m_isAsset).ToList())
                         Engine.DestroyNow(go);
-                Engine.s_loadingScene = ++s_handle;
                 if (load.mode == LoadSceneMode.Single)
                     s_active = new Scene { name = load.scene.name, buildIndex = load.scene.index };
                 Engine.BeginLoad();

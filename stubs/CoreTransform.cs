@@ -78,8 +78,6 @@ namespace UnityEngine
             m_parent?.m_children.Remove(this);
             m_parent = newParent;
             newParent?.m_children.Add(this);
-            if (newParent != null)
-                gameObject.m_scene = newParent.gameObject.m_scene;
             if (worldPositionStays)
             {
                 position = pos;
