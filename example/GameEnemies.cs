@@ -84,13 +84,14 @@ namespace Example
             return go;
         }
 
-        /// <summary>The dog, resting until its break ends (EndBreakDog), with its howler switched off.</summary>
+        /// <summary>The dog, resting until its break ends (EndBreakDog), with its howler on watch from the start (its Start
+        /// keeps where it stands for its Reload); once it has alerted the mobs, only the dog's howl switches it on again.</summary>
         private static void Dog(Vector3 position)
         {
             GameObject go = Enemy<WeaponMobBase>("Dog", position, 90f, 150, 1, 10, 30f, out CapsuleCollider body, out GameObject jaw, out GameObject blood);
             jaw.name = "DogJaw";
             EnemyBar(go);
-            GameObject howler = Obj("Howler", go.transform, false);
+            GameObject howler = Obj("Howler", go.transform);
             howler.Add<Howling>();
             Dog dog = go.Add<Dog>().Set("EnemyWeapon", jaw).Set("DeadBloodParticle", blood).Set("HowerScript", howler);
             dog.bodyCollider = body;

@@ -111,7 +111,7 @@ namespace Example
             view.Add<BuildingManager>().Set("buildings", new List<GameObject> { Row("TownRow", new Vector3(40f, 0f, 60f)), Row("FarRow", new Vector3(20f, 0f, 115f)) });
         }
 
-        /// <summary>Street lights along x = -4 (ReatimeLightOptimizer), lanterns watched by a DetectLight, and a porch lamp
+        /// <summary>Street lights along x = -4 (ReatimeLightOptimizer), lanterns watched by a DetectLight on the player, and a porch lamp
         /// whose shadows follow the player in its reach (ActiveDeactiveShadow).</summary>
         private static void Lights()
         {
@@ -131,15 +131,14 @@ namespace Example
             Lamp("StreetLamp1", new Vector3(-4f, 0f, 20f), street.transform);
             Lamp("StreetLamp2", new Vector3(-4f, 0f, 100f), street.transform);
 
-            GameObject post = Placed("LanternPost", new Vector3(-20f, 0f, 90f));
             List<GameObject> lanterns = new List<GameObject>();
             foreach ((string name, float z) in new[] { ("Lantern1", 95f), ("Lantern2", 115f) })
             {
-                GameObject lantern = Placed(name, new Vector3(-20f, 0f, z));
+                GameObject lantern = Placed(name, new Vector3(-6f, 0f, z));
                 Obj(name + "Light", lantern.transform).Add<Light>().shadows = LightShadows.Soft;
                 lanterns.Add(lantern);
             }
-            post.Add<DetectLight>().lampsList = lanterns;
+            Obj("LightDetector", GamePlayer.transform).Add<DetectLight>().lampsList = lanterns;
 
             GameObject porch = Placed("PorchLamp", new Vector3(4f, 0f, 30f));
             porch.Add<ActiveDeactiveShadow>().Set("pointLight", Lamp("Porch", porch.transform.position, porch.transform));

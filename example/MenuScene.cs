@@ -45,7 +45,7 @@ namespace Example
             Obj("GameEvent").Add<GameEvent>();
             Obj("SaveManager").Add<SaveManager>();
             Obj("PlayerLV").Add<PlayerLV>();
-            Obj("EnemyManager").Add<EnemyManager>().Set("distanceScriptThreshold", 60f).Set("distanceViewThreshold", 120f);
+            Obj("EnemyManager").Add<EnemyManager>().Set("distanceScriptThreshold", 120f).Set("distanceViewThreshold", 60f);
             GameObject manager = Obj("MenuManager");
             Canvas loading = Obj("LoadingScreen", manager.transform).Add<Canvas>();
             manager.Add<MenuManager>()

@@ -89,6 +89,9 @@ namespace Example
                 case "exit":
                     Contact(words[0], rest);
                     break;
+                case "show":
+                    Show(rest);
+                    return;
                 case "wait":
                     Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                     return;
@@ -110,12 +113,49 @@ namespace Example
             return found;
         }
 
-        /// <summary>click NAME: a user's click on an active, interactable button.</summary>
+        /// <summary>click NAME: a user's click on an active, enabled and interactable button.</summary>
         public void Click(string name)
         {
             Button button = Find(name)?.GetComponent<Button>();
-            if (button != null && button.interactable)
+            if (button != null && button.enabled && button.interactable)
                 button.onClick.Invoke();
+        }
+
+        /// <summary>show: the active scene's name, then what the screen holds: each active UI element under an enabled
+        /// Canvas, in hierarchy order, with its path. show NAME: where the named object stands and whether it is active.</summary>
+        public void Show(string name)
+        {
+            Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>(true);
+            if (name != "")
+            {
+                Transform found = all.FirstOrDefault(t => t.name == name);
+                Console.WriteLine(found == null ? "No object named " + name : name + ": position " + found.position + ", rotation "
+                    + found.eulerAngles + ", " + (found.gameObject.activeInHierarchy ? "active" : "inactive"));
+                return;
+            }
+            Console.WriteLine("Scene " + SceneManager.GetActiveScene().name);
+            foreach (Transform root in all.Where(t => t.parent == null))
+                ShowUI(root, root.name, false);
+        }
+
+        private static void ShowUI(Transform t, string path, bool onCanvas)
+        {
+            Canvas canvas = t.GetComponent<Canvas>();
+            if (!t.gameObject.activeSelf || canvas?.enabled == false)
+                return;
+            onCanvas |= canvas != null;
+            string shown = !onCanvas ? null
+                : t.GetComponent<TMPro.TMP_Text>() is TMPro.TMP_Text text && text.enabled ? "\"" + text.text + "\""
+                : t.GetComponent<Button>() is Button button ? (button.enabled && button.interactable ? "button" : "button (not interactable)")
+                : t.GetComponent<Slider>() is Slider slider ? "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture)
+                : t.GetComponent<TMPro.TMP_Dropdown>() is TMPro.TMP_Dropdown dropdown ? "dropdown " + dropdown.value
+                : t.GetComponent<TMPro.TMP_InputField>() is TMPro.TMP_InputField field ? "input field \"" + field.text + "\""
+                : t.GetComponent<Image>() is Image bar && bar.enabled && bar.fillAmount < 1f ? "bar " + bar.fillAmount.ToString("0.##", CultureInfo.InvariantCulture)
+                : null;
+            if (shown != null)
+                Console.WriteLine(path + ": " + shown);
+            for (int i = 0; i < t.childCount; i++)
+                ShowUI(t.GetChild(i), path + "/" + t.GetChild(i).name, onCanvas);
         }
 
         /// <summary>press|hold|release Map/Action [value]: an input action on every asset that has it.</summary>
@@ -178,13 +218,15 @@ namespace Example
             Find(parts[0])?.GetComponent<Animator>().SetPlayingClip(int.Parse(parts[1]), parts[2]);
         }
 
-        /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both; an entered
-        /// contact stays (OnTriggerStay each physics step) until exit.</summary>
+        /// <summary>enter|stay|exit A B: a trigger contact between two named objects, delivered to both (enter and stay
+        /// only while neither collider is disabled); an entered contact stays (OnTriggerStay each physics step) until exit.</summary>
         public void Contact(string kind, string text)
         {
             string[] parts = text.Split(' ');
             GameObject a = Find(parts[0]), b = Find(parts[1]);
             if (a == null || b == null)
+                return;
+            if (kind != "exit" && (a.GetComponent<Collider>()?.enabled == false || b.GetComponent<Collider>()?.enabled == false))
                 return;
             if (kind == "exit")
                 Physics.HostEndContact(a, b);

@@ -123,6 +123,7 @@ public class Dog : Mob, IEnemy
 
         playerIsDetected = false;
         canLook = true;
+        HowerScript.GetComponent<Howling>().Reload();
 
         weaponCollider.enabled = false;
         dead = false;

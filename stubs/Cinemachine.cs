@@ -1,5 +1,6 @@
-// Stand-in for Cinemachine (namespace Cinemachine): camera state only, written from the game's calls.
+// Stand-in for Cinemachine (namespace Cinemachine): camera state, and the brain's placing of the main camera, written from the game's calls.
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Cinemachine
@@ -32,9 +33,24 @@ namespace Cinemachine
         }
     }
 
-    // Base of the cameras; the host's blend picks the live one by Priority.
+    // Base of the cameras; the live one is the active camera with the highest Priority.
     public class CinemachineVirtualCameraBase : MonoBehaviour
     {
+        // The brain's part, each frame after LateUpdate: the main camera stands 2 m above and 5 m behind (along -z)
+        // the live camera's Follow target, facing it. Nothing more of Cinemachine.
+        internal static void PlaceMainCamera()
+        {
+            Camera main = Camera.main;
+            CinemachineVirtualCameraBase live = FindObjectsOfType<CinemachineVirtualCameraBase>()
+                .Where(c => c.isActiveAndEnabled).OrderByDescending(c => c.Priority).FirstOrDefault();
+            if (main == null || live == null || live.Follow == null)
+            {
+                return;
+            }
+            main.transform.position = live.Follow.position + new Vector3(0f, 2f, -5f);
+            main.transform.LookAt(live.Follow);
+        }
+
         public int m_Priority = 10;
         public Transform m_Follow;
         public Transform m_LookAt;

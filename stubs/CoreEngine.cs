@@ -214,6 +214,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Behaviours())
                 if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
                     Send(mb, "LateUpdate");
+            Cinemachine.CinemachineVirtualCameraBase.PlaceMainCamera();
             Input.EndFrame();
             EndOfFrame();
         }

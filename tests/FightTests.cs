@@ -100,7 +100,7 @@ public class FightTests : TestBase
     {
         NewGame();
         Play("enter Player CampFire1", "press Player/Interact", "call CampFire1 TextAnimEnd", "call Player StopInteractAnim", "exit Player CampFire1");
-        Play("call PlayerLV GiveMoneyPlayer 40", "enter Mob1Weapon Default");
+        Play("call PlayerLV GiveMoneyPlayer 40", "call Mob1 ActiveCollider", "enter Mob1Weapon Default");
         int hit = (int)Find<statsLv>("Mob1").PhysicAttack(PlayerLV.instance.GetDefencePhysical());
         Assert.Equal((270f - hit) / 270f, player.GetHealthPourcentage(), 3);
         Assert.False(player.GetComponent<UnityEngine.InputSystem.PlayerInput>().inputIsActive);
@@ -151,25 +151,30 @@ public class FightTests : TestBase
     {
         NewGame();
         MobBase mob = Find<MobBase>("Mob1");
-        Play("press Player/Move 0,1", "wait 1.2", "press Player/Move -1,0", "wait 2", "release Player/Move");
+        Rest();
+        Play("click Leave", "press Player/Move 0,1", "wait 1.2", "press Player/Move -1,0", "wait 2", "release Player/Move");
         Assert.Equal(Dog.Actionning.Howler, Find<Dog>("Dog").action);
-        Assert.False(mob.playerIsDetected);
-        Play("call Dog HowerActivacte", "call Dog PlayHowl");
         Assert.True(mob.playerIsDetected);
+        Play("call Dog HowerActivacte", "call Dog PlayHowl");
         float distance = Vector3.Distance(mob.transform.position, player.transform.position);
         Play("call Dog HowerDesactived", "wait 7");
         Assert.True(Vector3.Distance(mob.transform.position, player.transform.position) < distance - 20f);
         Assert.True(Find<Animator>("Dog").IsTriggerSet("Attack"));
         Play("call Dog ActiveCollider", "enter DogJaw Default");
         Assert.True(player.GetHealthPourcentage() < 1f);
+        Play("exit DogJaw Default", "call Player EnableInputs");
+        Rest();
+        Assert.False(mob.playerIsDetected);
+        Play("call Dog HowerActivacte");
+        Assert.True(mob.playerIsDetected);
     }
 
     [Fact]
     public void TheBossFightsBehindItsFogDoorAndStaysBeatenAfterAReload()
     {
         NewGame();
-        Boss boss = Find<Boss>("Boss");
         Play("press Player/Move 0,-1", "wait 8.6", "release Player/Move", "enter Player BossFogDoor", "press Player/Interact", "wait 1.5");
+        Boss boss = Find<Boss>("Boss");
         Assert.True(boss.isDetected);
         Assert.Equal("Oswald", Label("BossName"));
         Play("wait 3");

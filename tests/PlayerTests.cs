@@ -49,6 +49,9 @@ public class PlayerTests : TestBase
         Play("wait 2");
         Assert.Equal(0f, player.transform.position.y, 2);
         Assert.Equal(1f, player.GetHealthPourcentage());
+        Play("press Player/Sprint", "release Player/Sprint", "call Mob1 ActiveCollider", "enter Mob1Weapon Default");
+        Assert.Equal(1f, player.GetHealthPourcentage());
+        Play("exit Mob1Weapon Default", "call Player EndIFrame", "call Player EndRoll");
         Fall();
         Assert.Equal(-12f, player.transform.position.y, 2);
         Assert.Equal(0.5f, player.GetHealthPourcentage(), 2);

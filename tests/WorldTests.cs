@@ -168,8 +168,12 @@ public class WorldTests : TestBase
         FMOD_Spatialization near = Find("Fountain").GetComponent<FMOD_Spatialization>();
         Assert.Equal(PLAYBACK_STATE.PLAYING, Event(near.EventRef).PlaybackState);
         Assert.Equal(near.transform, Event(near.EventRef).AttachedTransform);
-        Assert.Equal(PLAYBACK_STATE.STOPPED, Event(Find("Windmill").GetComponent<FMOD_Spatialization>().EventRef).PlaybackState);
+        FMOD_Spatialization far = Find("Windmill").GetComponent<FMOD_Spatialization>();
+        Assert.Equal(PLAYBACK_STATE.STOPPED, Event(far.EventRef).PlaybackState);
         EventInstanceState fire = Event(Find("CampFire1").GetComponentInChildren<CampFireSound>().EventRef);
         Assert.Equal(("event:/CampFire/Fire", PLAYBACK_STATE.PLAYING), (fire.Path, fire.PlaybackState));
+        Play("press Player/Move 0,1", "wait 10", "release Player/Move");
+        Assert.Equal(PLAYBACK_STATE.PLAYING, Event(far.EventRef).PlaybackState);
+        Assert.Equal(PLAYBACK_STATE.STOPPED, Event(near.EventRef).PlaybackState);
     }
 }
