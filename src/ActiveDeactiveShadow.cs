@@ -54,11 +54,15 @@ public class ActiveDeactiveShadow : MonoBehaviour
 
     /// <summary>
     /// Also called from OnTriggerStay with the distance already set. On a real enter the distance
-    /// may be stale, or 0 before Init. Example range 10: at 8 gives 1024, at 12 gives 512, at 18
-    /// gives 256.
+    /// may be stale; before Init the shadows stay off. Example range 10: at 8 gives 1024, at 12
+    /// gives 512, at 18 gives 256.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
+        if (!hasInit)
+        {
+            return;
+        }
         lightData.EnableShadows(true);
         if (distance <= sphereCollider.radius)
         {

@@ -74,14 +74,14 @@ public class Door : MonoBehaviour, IInteractable
         while (!m_isOpening)
         {
             // Compares only the y component of the quaternion, not the yaw angle.
-            if (Mathf.Approximately(m_pivotRotation.rotation.y, openRot.y))
+            if (Mathf.Approximately(m_pivotRotation.localRotation.y, openRot.y))
             {
                 break;
             }
 
             // Slerp by deltaTime*speed eases out: each frame covers a fixed fraction of what
             // remains, so it slows near the end.
-            m_pivotRotation.rotation = Quaternion.Slerp(m_pivotRotation.rotation, openRot, Time.deltaTime * m_speed);
+            m_pivotRotation.localRotation = Quaternion.Slerp(m_pivotRotation.localRotation, openRot, Time.deltaTime * m_speed);
             yield return null;
         }
         StopCoroutine(Open());
@@ -93,12 +93,12 @@ public class Door : MonoBehaviour, IInteractable
         while (m_isOpening)
         {
 
-            if (Mathf.Approximately(m_pivotRotation.rotation.y, closeRot.y))
+            if (Mathf.Approximately(m_pivotRotation.localRotation.y, closeRot.y))
             {
                 break;
             }
 
-            m_pivotRotation.rotation = Quaternion.Slerp(m_pivotRotation.rotation, closeRot, Time.deltaTime * m_speed);
+            m_pivotRotation.localRotation = Quaternion.Slerp(m_pivotRotation.localRotation, closeRot, Time.deltaTime * m_speed);
             yield return null;
         }
         StopCoroutine(Close());

@@ -34,7 +34,11 @@ public class FMOD_Spatialization : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Runs even before Init succeeds and reads Camera.main each frame.
+        // Waits for Init to find the main camera.
+        if (!hasInit)
+        {
+            return;
+        }
         if (Vector3.Distance(transform.position, Camera.main.transform.position) < playDistance)
         {
             eventRef.PlaySOundIfNotPlaying();
@@ -48,6 +52,8 @@ public class FMOD_Spatialization : MonoBehaviour
     private void OnDestroy()
     {
         GameEvent.GetInstance().gameStart -= Init;
+        eventRef.StopSound(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        eventRef.EventInstance.release();
     }
 
 

@@ -17,8 +17,7 @@ public class LoadBuilding : MonoBehaviour
     public bool IsDetected { get => isDetected; set => isDetected = value; }
     void Start()
     {
-        // This random value is never used; the prefab choice comes from the local index in
-        // InitLoadBuilding.
+        // This random value is never used; the prefab choice comes from the serialized index.
         int random = Random.Range(0, 3); // Choisit un Prefab atribué manuellement dans l'index
         InitLoadBuilding();
     }
@@ -28,9 +27,6 @@ public class LoadBuilding : MonoBehaviour
     /// </summary>
     private void InitLoadBuilding()
     {
-        // This local index shadows the serialized field and stays 0, so every iteration takes case
-        // 0 and only buildingToSpawn[0] is spawned.
-        int index = 0;
         // Spacing between buildings, picked from the pair of previous and current prefab; the X
         // offset is position * i, so i = 3 with 19 gives -57.
         float position = 0;

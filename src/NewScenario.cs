@@ -20,7 +20,7 @@ public class NewScenario : MonoBehaviour
     {
 
        
-        if (Input.GetKeyDown("right"))
+        if (Input.GetKeyDown("right") && index < cams.Length - 1)
         {
             cams[index].Priority -= 10;
             index++;

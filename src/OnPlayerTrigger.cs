@@ -16,6 +16,10 @@ public class OnPlayerTrigger : MonoBehaviour
         m_playerInput["Interact"].performed += Interact;
         textInteract = FindAnyObjectByType<TextInteract>();
     }
+    private void OnDestroy()
+    {
+        m_playerInput["Interact"].performed -= Interact;
+    }
     /// <summary>
     /// The list is rebuilt from trigger callbacks every physics step; index 0 is the nearest
     /// candidate, and clearing it here lets stale or out-of-range objects drop out.

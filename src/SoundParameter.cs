@@ -30,14 +30,14 @@ public class SoundParameter : MonoBehaviour
         Music = FMODUnity.RuntimeManager.GetBus("bus:/Master/Music");
         Voice = FMODUnity.RuntimeManager.GetBus("bus:/Master/Voice");
         //Initialisation des slider pour les VCA
-        MenuManager.instance.ValueMasterSound = PlayerPrefs.GetFloat("Master");
-        MenuManager.instance.ValueMusicSound = PlayerPrefs.GetFloat("Music");
-        MenuManager.instance.ValueSound = PlayerPrefs.GetFloat("Sound");
-        MenuManager.instance.ValueVoiceSound = PlayerPrefs.GetFloat("Voice");
-        Master.setVolume(PlayerPrefs.GetFloat("Master"));
-        Music.setVolume(PlayerPrefs.GetFloat("Music"));
-        Fx.setVolume(PlayerPrefs.GetFloat("Sound"));
-        Voice.setVolume(PlayerPrefs.GetFloat("Voice"));
+        MenuManager.instance.ValueMasterSound = PlayerPrefs.GetFloat("Master", 0.5f);
+        MenuManager.instance.ValueMusicSound = PlayerPrefs.GetFloat("Music", 0.5f);
+        MenuManager.instance.ValueSound = PlayerPrefs.GetFloat("Sound", 0.5f);
+        MenuManager.instance.ValueVoiceSound = PlayerPrefs.GetFloat("Voice", 0.5f);
+        Master.setVolume(PlayerPrefs.GetFloat("Master", 0.5f));
+        Music.setVolume(PlayerPrefs.GetFloat("Music", 0.5f));
+        Fx.setVolume(PlayerPrefs.GetFloat("Sound", 0.5f));
+        Voice.setVolume(PlayerPrefs.GetFloat("Voice", 0.5f));
         //Initialise la position du slider
         sliderMasterVolume.value = MenuManager.instance.ValueMasterSound;
         sliderMusicVolume.value = MenuManager.instance.ValueMusicSound;

@@ -76,6 +76,16 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        public RESULT release()
+        {
+            if (!isValid())
+            {
+                return RESULT.ERR_INVALID_HANDLE;
+            }
+            state.Released = true;
+            return RESULT.OK;
+        }
+
         public RESULT getPlaybackState(out PLAYBACK_STATE playbackState)
         {
             if (!isValid())

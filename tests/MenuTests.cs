@@ -138,7 +138,8 @@ public class MenuTests : TestBase
         Menu("click Options", "wait 1.5", "click SoundTab", "set MasterVolume 0.8", "set MusicVolume 0.2");
         Assert.Equal(0.8f, RuntimeManager.GetBus("bus:/Master").Volume);
         Assert.Equal(0.2f, RuntimeManager.GetBus("bus:/Master/Music").Volume);
-        Assert.Equal(0f, RuntimeManager.GetBus("bus:/Master/Voice").Volume);
+        Assert.Equal(0.5f, RuntimeManager.GetBus("bus:/Master/Voice").Volume);
+        Assert.Equal(0.5f, Named<Slider>("VoiceVolume").value);
         Play("click ResetSound", "set FxVolume 0.3", "click DisplayTab");
         Assert.Equal(0.5f, RuntimeManager.GetBus("bus:/Master/Music").Volume);
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("Master"));

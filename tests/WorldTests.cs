@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using FMOD.Studio;
@@ -92,6 +93,11 @@ public class WorldTests : TestBase
         Assert.Equal(90f, Find("SwingDoorPivot").transform.eulerAngles.y, 0);
         Play("press Player/Interact", "wait 1");
         Assert.Equal(0f, Find("SwingDoorPivot").transform.eulerAngles.y, 0);
+        Find("SwingDoor").transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Play("press Player/Interact", "wait 1");
+        Assert.Equal(180f, Find("SwingDoorPivot").transform.eulerAngles.y, 0);
+        Play("press Player/Interact", "wait 1");
+        Assert.Equal(90f, Find("SwingDoorPivot").transform.eulerAngles.y, 0);
     }
 
     [Fact]
@@ -130,6 +136,11 @@ public class WorldTests : TestBase
         Play("enter Player TownView");
         Assert.True(Find("TownRowSign").GetComponent<MeshRenderer>().enabled);
         Assert.False(Find("FarRowSign").GetComponent<MeshRenderer>().enabled);
+        GameObject second = Engine.MakeAsset(new GameObject("Second"));
+        var row2 = Make<LoadBuilding>(false).Set("buildingToSpawn", new List<GameObject> { Engine.MakeAsset(new GameObject("First")), second });
+        row2.Set("nbBuilding", 1).Set("index", 1).gameObject.SetActive(true);
+        Play("wait 0.1");
+        Assert.Equal("Second(Clone)", row2.transform.GetChild(0).name);
     }
 
     [Fact]
@@ -175,5 +186,7 @@ public class WorldTests : TestBase
         Play("press Player/Move 0,1", "wait 10", "release Player/Move");
         Assert.Equal(PLAYBACK_STATE.PLAYING, Event(far.EventRef).PlaybackState);
         Assert.Equal(PLAYBACK_STATE.STOPPED, Event(near.EventRef).PlaybackState);
+        Play("press Menu/Open Menu", "click Title", "wait 0.5");
+        Assert.Equal((PLAYBACK_STATE.STOPPED, true), (Event(far.EventRef).PlaybackState, Event(far.EventRef).Released));
     }
 }
