@@ -181,9 +181,8 @@ public class Boss : MonoBehaviour, IEnemy
 
     public void ReloadBoss()
     {
-        // Uses the current life before it is restored to maxLife below, so after a reload while
-        // wounded the phase threshold is half of the remaining life, not half of maxLife.
-        life4ChangeState = life / 2;
+        // Half of maxLife, as in Start, whatever life the boss had when reloaded.
+        life4ChangeState = maxLife / 2;
         choiceAttack = false;
         changeState = false;
         protectPhase = false;
@@ -199,6 +198,9 @@ public class Boss : MonoBehaviour, IEnemy
         life = maxLife;
         dead = false;
         bossPhase = 1;
+        bodyColliderPhase1.enabled = true;
+        bodyColliderPhase2.enabled = false;
+        GetComponent<EnemyLookAtCenter>().ChangeLookAtCenter(firstPhaseLookAtCenter);
         isLookAtToPlayer = false;
         // Reload uses a 2.5 s circling time, while Start uses 2 s.
         timeTurnAround = 2.5f;
@@ -952,10 +954,9 @@ public class Boss : MonoBehaviour, IEnemy
 
         if(isFinished)
         {
-            timerVictory += Time.deltaTime;
-
             if (timerVictory >= timerVictoryLimit)
             {
+                EnemyManager.instance.ResetAction();
                 SceneManager.LoadScene(1);
             }
         }
@@ -996,8 +997,7 @@ public class Boss : MonoBehaviour, IEnemy
         {
             choiceAttack = false;
             int attackType = Random.Range(0, 3);
-            // previousActtackTypes is only ever None here, so this reroll branch never matches and
-            // repeats are allowed.
+            // Rerolls when the pick repeats the previous attack.
             if ((int)previousActtackTypes == attackType)
             {
                 choiceAttack = true;
@@ -1006,6 +1006,7 @@ public class Boss : MonoBehaviour, IEnemy
             else
             {
                 chooseAttackTimer = 0;
+                previousActtackTypes = (AttackTypes)attackType;
                 attacks[attackType] = true;
                 actionTypes = Actionning.Attack;
             }
@@ -1232,9 +1233,7 @@ public class Boss : MonoBehaviour, IEnemy
         }
 
         StateBoss();
-        // Dead() also advances timerVictory while isFinished, so during death the timer advances
-        // twice per frame and the scene load fires after roughly half of timerVictoryLimit (about
-        // 6.5 s of 13).
+        // Only this block advances timerVictory, so the scene loads after timerVictoryLimit.
         if(isFinished)
         {
 

@@ -85,8 +85,6 @@ public class HeadHitbox : MonoBehaviour
         }
         else if (boss != null)
         {
-            hitSound.StartSound();
-
             // object hit is a part of the boss
             for (int i = 0; i < boss.BodyCollider.Count; i++)
             {

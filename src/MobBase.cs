@@ -536,7 +536,6 @@ public class MobBase : Mob, IEnemy
         if (DistanceWithPlayer() <= StoppingDistanceAttack)
         {
             agent.isStopped = true;
-            attack = true;
             anim.SetBool("PlayerCloseToHand", true);
         }
         else if (DistanceWithPlayer() > StoppingDistanceAttack && !attacking)
@@ -629,7 +628,7 @@ public class MobBase : Mob, IEnemy
 
             // The run attack fires once, when between 3 and 4 units from the frozen target; the
             // enabled collider keeps it from firing again.
-            if (Vector3.Distance(lastPos, transform.position) >= 3f && Vector3.Distance(lastPos, transform.position) <= 4f && !weaponCollider.enabled)
+            if (GetLastPos && Vector3.Distance(lastPos, transform.position) >= 3f && Vector3.Distance(lastPos, transform.position) <= 4f && !weaponCollider.enabled)
             {
                 anim.SetTrigger("Attack_Run");
                 weaponCollider.enabled = true;

@@ -32,8 +32,8 @@ public class MobSound : MonoBehaviour
             UpdateState();
 
             // Restarts the sound one frame after a state change, once the new parameter value is
-            // set.
-            if (currentstate == newstate && firstFrameBefore == true)
+            // set; states at or above Attack count as Attack.
+            if ((currentstate == newstate || (currentstate == Actionning.Attack && newstate >= Actionning.Attack)) && firstFrameBefore == true)
             {
                 splatialization.EventRef.PlaySOundIfNotPlaying();
                 firstFrameBefore = false;

@@ -724,6 +724,7 @@ public class Player : MonoBehaviour
 
         if (m_inventory.GetHotbarSize(0) > 1)
         {
+            int tries = 0;
             do
             {
                 m_LWeaponIndex++;
@@ -731,7 +732,7 @@ public class Player : MonoBehaviour
                 {
                     m_LWeaponIndex = 0;
                 }
-            } while (m_inventory.GetHotBarWeapon(0, m_LWeaponIndex) == null);
+            } while (m_inventory.GetHotBarWeapon(0, m_LWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize(0));
             SetLWeapon(m_inventory.GetHotBarWeapon(0, m_LWeaponIndex));
         }
     }
@@ -742,6 +743,7 @@ public class Player : MonoBehaviour
 
         if (m_inventory.GetHotbarSize(1) > 1)
         {
+            int tries = 0;
             do
             {
                 m_RWeaponIndex++;
@@ -749,7 +751,7 @@ public class Player : MonoBehaviour
                 {
                     m_RWeaponIndex = 0;
                 }
-            } while (m_inventory.GetHotBarWeapon(1, m_RWeaponIndex) == null);
+            } while (m_inventory.GetHotBarWeapon(1, m_RWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize(1));
             SetRWeapon(m_inventory.GetHotBarWeapon(1, m_RWeaponIndex));
         }
     }
@@ -850,9 +852,9 @@ public class Player : MonoBehaviour
         {
             AnimatorStateInfo currentAnimStateInfo = m_animator.GetCurrentAnimatorStateInfo(2);
             // normalizedTime % 1 gives the progress within the current loop of the charge clip. A
-            // release in the first half counts as a full charge (1).
+            // release in the second half counts as a full charge (1).
             m_heavyAttackPercentageCompletion = currentAnimStateInfo.normalizedTime % 1;
-            if(m_heavyAttackPercentageCompletion < 0.5f)
+            if(m_heavyAttackPercentageCompletion > 0.5f)
             {
                 m_heavyAttackPercentageCompletion = 1;
             }
@@ -1565,6 +1567,7 @@ public class Player : MonoBehaviour
         // EverythingFalse also clears m_isStunned, so the stun flag is set after it.
         EverythingFalse();
         m_isStunned = true;
+        m_softLockSecurityTimer = 0;
     }
 
     private void EverythingFalse()

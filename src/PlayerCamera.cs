@@ -82,6 +82,7 @@ public class PlayerCamera : MonoBehaviour, AxisState.IInputAxisProvider
         // recenter only runs if that toggle did not change camera.
         if (m_player.IsDead())
             return;
+        m_switchedCamera = false;
         LockCamera();
         if (m_isFreeCam && !m_switchedCamera)
         {
@@ -519,10 +520,9 @@ public class PlayerCamera : MonoBehaviour, AxisState.IInputAxisProvider
             start = m_camera.transform.position;
         }
         Vector3 dir = _target.GetComponent<EnemyLookAtCenter>().GetLookAtCenter().position - start;
-        // Hits are sorted by distance from this camera object rather than from the ray start. The
-        // first solid hit that is not on layer 6 counts as blocking; triggers and layer-6
-        // colliders are passed over.
-        foreach (var hit in Physics.RaycastAll(start, dir).OrderBy(hit => Vector3.Distance(hit.point, transform.position)))
+        // Hits are sorted by distance from the ray start. The first solid hit that is not on
+        // layer 6 counts as blocking; triggers and layer-6 colliders are passed over.
+        foreach (var hit in Physics.RaycastAll(start, dir).OrderBy(hit => hit.distance))
         {
             if (!hit.collider.isTrigger && hit.collider.gameObject.layer != 6)
             {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The countdown lowers m_cutoffValue, but only ResetCutoff writes it to the materials.
+/// The countdown lowers m_cutoffValue and writes it to the materials each frame.
 /// </summary>
 public class PlayerDeathShaders : MonoBehaviour
 {
@@ -16,6 +16,7 @@ public class PlayerDeathShaders : MonoBehaviour
         if (m_startTimer)
         {
             m_cutoffValue -= Time.deltaTime;
+            SetCutoffValue(m_cutoffValue);
         }
     }
 

@@ -32,6 +32,8 @@ public class PlayerLV : MonoBehaviour
     private BodyStats bodyStatsLimit;
     private StatsInventory statsInventory = new StatsInventory();
     private int lifeInit = 100;
+    private int manaInit = 75;
+    private int enduranceInit = 75;
     public int life;
     public float lifeLimit;
     public int mana;
@@ -168,15 +170,13 @@ public class PlayerLV : MonoBehaviour
     }
     public int GetSpirit()
     {
-        // Uses manaLimit as the base, so once Init has stored this result back into manaLimit, the
-        // next call adds Spirit * 2 on top of it again.
-        return manaLimit + LV.Spirit * 2;
+        // Uses the fixed base, not manaLimit, where Init stores this result.
+        return manaInit + LV.Spirit * 2;
     }
     public int GetEndurance()
     {
-        // Same pattern as GetSpirit: enduranceLimit is both the base here and where Init stores
-        // the result.
-        return enduranceLimit + LV.Stamina * 5;
+        // Same pattern as GetSpirit: the fixed base, not enduranceLimit.
+        return enduranceInit + LV.Stamina * 5;
     }
     public int GetValueArmor()
     {

@@ -69,9 +69,8 @@ public class Revolver : Weapon
         // The ray has no length limit and RaycastAll returns hits unordered.
         RaycastHit[] hits = Physics.RaycastAll(m_shootPoint.position, _shootDir);
 
-        // Sorted by each hit object's pivot distance from the revolver, not by the distance of the
-        // hit point.
-        var sortedHits = hits.OrderBy(hit => Vector3.Distance(hit.transform.position, transform.position));
+        // Sorted by the distance of each hit along the ray.
+        var sortedHits = hits.OrderBy(hit => hit.distance);
 
         foreach (var hit in sortedHits)
         {

@@ -91,7 +91,7 @@ public class statsLv : MonoBehaviour
     public float SpecialAttack(int defence)
     {
         //petit calcul pour le degat de l'ennemi
-        int damageDone = (int)(damageBaseInit + (dataBoss.Lv * (dataBoss.Lv / 1.5f) + ((dataBoss.Dexterity + dataBoss.Faith) * 0.25f)));
+        int damageDone = (int)(damageSpecialInit + (dataBoss.Lv * (dataBoss.Lv / 1.5f) + ((dataBoss.Dexterity + dataBoss.Faith) * 0.25f)));
 
         if (defence < damageDone)
         {

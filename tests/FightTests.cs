@@ -4,6 +4,7 @@ using Example;
 using Newtonsoft.Json.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 public class FightTests : TestBase
@@ -29,9 +30,9 @@ public class FightTests : TestBase
             "enter Sword(Clone) " + enemy, "exit Sword(Clone) " + enemy, "call Player DisableWeaponsHitboxes", "call Player EndAttack");
     }
 
-    private int Damage(string weapon, string enemy, bool heavy = false)
+    private int Damage(string weapon, string enemy, bool heavy = false, float charge = 1f)
     {
-        return PlayerLV.instance.GetDamageWeapon(Find<Weapon>(weapon), Find<statsLv>(enemy).GetDefence(), heavy, heavy ? 1f : 0f);
+        return PlayerLV.instance.GetDamageWeapon(Find<Weapon>(weapon), Find<statsLv>(enemy).GetDefence(), heavy, heavy ? charge : 0f);
     }
 
     private void Rest()
@@ -52,6 +53,12 @@ public class FightTests : TestBase
         Assert.NotNull(GameObject.Find("Mob1Bar"));
         Swing("Mob1", "HAttack");
         Assert.Equal(life - Damage("Sword(Clone)", "Mob1") - Damage("Sword(Clone)", "Mob1", true), mob.life);
+        Find<Animator>("Player").SetNormalizedTime(2, 0.1f);
+        Swing("Mob2", "HAttackCharge");
+        Find<Animator>("Player").SetNormalizedTime(2, 0.9f);
+        Swing("Mob2", "HAttackCharge");
+        MobBase other = Find<MobBase>("Mob2");
+        Assert.Equal(other.GetMaxLife() - Damage("Sword(Clone)", "Mob2", true, 0.25f) - Damage("Sword(Clone)", "Mob2", true), other.life);
     }
 
     [Fact]
@@ -65,6 +72,19 @@ public class FightTests : TestBase
         Assert.Equal(4, player.GetComponentInChildren<Revolver>().Ammo);
         Assert.Equal("4", Label("AmmoAmount"));
         Assert.Equal(Find<MobBase>("SpawnedMob(Clone)").GetMaxLife(), Find<MobBase>("SpawnedMob(Clone)").life);
+    }
+
+    [Fact]
+    public void AWallBeforeTheMobStopsTheShot()
+    {
+        NewGame();
+        BoxCollider wall = new GameObject("Wall").AddComponent<BoxCollider>();
+        wall.transform.position = new Vector3(0f, 0f, 80f);
+        wall.center = new Vector3(0f, 1f, -40f);
+        wall.size = new Vector3(10f, 4f, 1f);
+        int life = Find<MobBase>("Mob1").life;
+        Play("press Player/Shoot", "call Player Shoot", "call Player EndShooting");
+        Assert.Equal(life, Find<MobBase>("Mob1").life);
     }
 
     [Fact]
@@ -106,6 +126,7 @@ public class FightTests : TestBase
         Assert.False(player.GetComponent<UnityEngine.InputSystem.PlayerInput>().inputIsActive);
         Play("exit Mob1Weapon Default", "call Player EnableInputs", "enter Player VoidKillerBox", "call Player SendDeathEvent");
         Assert.True(player.IsDead());
+        Assert.InRange(player.GetComponent<PlayerDeathShaders>().Get<Material[]>("materials")[0].GetFloat("_Cutoff_Height"), 0.5f, 0.99f);
         Assert.NotNull(GameObject.Find("DeathScreen"));
         Assert.Equal(0, PlayerLV.instance.money);
         Assert.Equal(40, (int)JObject.Parse(File.ReadAllText(Profil(1, "PlayerData.txt")))["moneyLost"]);
@@ -125,6 +146,19 @@ public class FightTests : TestBase
     }
 
     [Fact]
+    public void AStunEndedByItsAnimationLeavesTheNextOneItsFullTime()
+    {
+        NewGame();
+        PlayerInput input = player.GetComponent<PlayerInput>();
+        Play("call Mob1 ActiveCollider", "enter Mob1Weapon Default", "wait 1.5", "exit Mob1Weapon Default", "call Player EnableInputs");
+        Assert.True(input.inputIsActive);
+        Play("call Mob1 ActiveCollider", "enter Mob1Weapon Default", "wait 1");
+        Assert.False(input.inputIsActive);
+        Play("wait 1.2");
+        Assert.True(input.inputIsActive);
+    }
+
+    [Fact]
     public void AMobSpotsChasesAndAttacksDiesPaysAndComesBackAfterARest()
     {
         NewGame();
@@ -134,6 +168,9 @@ public class FightTests : TestBase
         Play("wait 5");
         Assert.True(Vector3.Distance(mob.transform.position, player.transform.position) <= 1.5f);
         Assert.True(mob.anim.IsTriggerSet("Attack"));
+        mob.anim.ResetTrigger("Attack");
+        Play("wait 0.5");
+        Assert.False(mob.anim.IsTriggerSet("Attack"));
         Swing("Mob1", "HAttack");
         Swing("Mob1", "HAttack");
         Assert.True(mob.dead);
@@ -187,11 +224,33 @@ public class FightTests : TestBase
         Swing("Boss");
         Assert.True(File.Exists(Profil(1, "Oswald.txt")));
         Assert.Null(GameObject.Find("BossBarPanel"));
-        Play("call Boss VictoryText", "wait 7", "click Play", "wait 1.5", "click 1", "wait 6");
+        Play("call Boss VictoryText", "wait 7");
+        Assert.NotNull(GameObject.Find("Boss"));
+        Play("wait 6.5", "click Play", "wait 1.5", "click 1", "wait 6");
         Assert.Null(GameObject.Find("Boss"));
         Assert.Null(GameObject.Find("BossFog"));
         Assert.Null(GameObject.Find("BossFogDoor"));
         Assert.NotNull(GameObject.Find("BossCampFire"));
+    }
+
+    [Fact]
+    public void ABossReloadedAtARestFightsPhaseOneAgain()
+    {
+        NewGame();
+        Play("press Player/Move 0,-1", "wait 8.6", "release Player/Move", "enter Player BossFogDoor", "press Player/Interact", "wait 4.5");
+        Boss boss = Find<Boss>("Boss");
+        Swing("Boss");
+        Swing("Boss");
+        Play("call Boss Protect", "call Boss Init2ndPhase", "call Boss Protect", "exit Player BossFogDoor");
+        Rest();
+        Play("click Leave");
+        Assert.Equal(1, boss.bossPhase);
+        Assert.True(Find<BoxCollider>("BossTorso").enabled);
+        Assert.False(Find<BoxCollider>("BossTorso2").enabled);
+        Assert.Same(GameObject.Find("BossLookAt").transform, boss.GetComponent<EnemyLookAtCenter>().GetLookAtCenter());
+        Swing("Boss");
+        Swing("Boss");
+        Assert.True(Find<Animator>("Boss").GetBool("ChangeState"));
     }
 
     [Fact]
@@ -203,6 +262,11 @@ public class FightTests : TestBase
         Swing("Mob1");
         Assert.Equal(life - 10, Find<MobBase>("Mob1").life);
         Assert.Equal(10, Find<statsLv>("Mob1").PhysicAttack(1000));
+        statsLv stats = Find<statsLv>("Mob2");
+        stats.damageSpecial = 100;
+        stats.Start();
+        Assert.Equal(92, stats.SpecialAttack(10));
+        Assert.Equal(20, stats.SpecialAttack(1000));
     }
 
     [Fact]

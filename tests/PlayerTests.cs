@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading.Tasks;
 using Example;
 using Newtonsoft.Json.Linq;
 using TMPro;
@@ -117,6 +118,8 @@ public class PlayerTests : TestBase
         Play("click Back", "click Leave", "press Menu/Open Menu", "click Stats");
         Assert.Equal("2", Label("StatsLevel"));
         Assert.Equal("287", Label("StatsMaxLife"));
+        Assert.Equal("95", Label("StatsMaxMana"));
+        Assert.Equal("125", Label("StatsMaxStamina"));
     }
 
     [Fact]
@@ -148,6 +151,15 @@ public class PlayerTests : TestBase
         Play("click AddVitality", "click Confirm", "click Accept", "click RemoveVitality");
         Assert.Equal(11, PlayerLV.instance.GetLvPower(PlayerLV.Power.Vitality));
         Assert.Equal(8, PlayerLV.instance.money);
+    }
+
+    [Fact]
+    public void CyclingARightHotbarWithNoWeaponLeavesTheHandEmpty()
+    {
+        NewGame();
+        player.GetComponent<Inventory>().ChangeWeaponToHotBar(new Weapon[3], 1);
+        Assert.True(Task.Run(() => Play("press Player/Cycle R Weapon")).Wait(10000));
+        Assert.Null(player.GetCurrentWeapons()[1]);
     }
 
     [Fact]
