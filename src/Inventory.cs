@@ -19,7 +19,7 @@ public class Inventory : MonoBehaviour
     private List<Weapon> weaponlist = new List<Weapon>();
     // list of weapon
     [SerializeField]
-    public List<WeaponStats> weaponList { get { return weaponList; } }
+    public List<WeaponStats> weaponList { get { return weaponlist.ConvertAll(weapon => weapon.Stats); } }
     // list of souls
     [SerializeField]
     private List<SoulsStats> soulslist = new List<SoulsStats>();

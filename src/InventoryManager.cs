@@ -491,8 +491,8 @@ public class InventoryManager : MonoBehaviour
         }
         else
         {
-            //change the state of the mouse selection
-            stateInventory = StateInventory.EQUIPMENTCHOICE;
+            //change the state of the mouse selection; with nothing to list it stays on the placements
+            stateInventory = filter.Count > 0 ? StateInventory.EQUIPMENTCHOICE : StateInventory.PLACEMENTCHOICE;
         }
         //use to set the actual selected button on the first button
         equipmentIndex = 0;
@@ -715,11 +715,15 @@ public class InventoryManager : MonoBehaviour
     /// </summary>
     private void VerifyEquipment()
     {
-        // Skips at most one button. It assumes filter has an element at equipmentIndex and, after
-        // the skip, at the next index too.
+        // Skips at most one button and wraps to the first one past the end. It assumes filter has
+        // an element at equipmentIndex.
         if(filter[equipmentIndex].GetComponent<InventoryButton>().slotEquip == caseSelectedRight)
         {
             equipmentIndex++;
+        }
+        if (equipmentIndex >= filter.Count)
+        {
+            equipmentIndex = 0;
         }
     }
     
@@ -748,9 +752,7 @@ public class InventoryManager : MonoBehaviour
         ColorBlock colorBlock = _image.GetComponent<Button>().colors;
         colorBlock.colorMultiplier = 1;
         _image.GetComponent<Button>().GetComponent<Button>().colors = colorBlock;
-        // The normal colour comes from the button at equipmentIndex, so filter must be non-null
-        // and that index valid even when a different image is being reset.
-        _image.color = filter[equipmentIndex].GetComponent<Button>().colors.normalColor;
+        _image.color = _image.GetComponent<Button>().colors.normalColor;
     }
 
 
@@ -1084,9 +1086,9 @@ public class InventoryManager : MonoBehaviour
                             break;
                     }
 
-                    // Armour and the left weapon go straight to equipment choice. The right weapon
-                    // first needs a slot.
-                    if(placementInventory != Placement.RIGHTWEAPON)
+                    // Armour and the left weapon go straight to equipment choice, unless nothing is
+                    // listed for them. The right weapon first needs a slot.
+                    if(placementInventory != Placement.RIGHTWEAPON && filter.Count > 0)
                     {
                         for (int i = 0; i < filter.Count; i++)
                         {
@@ -1102,7 +1104,7 @@ public class InventoryManager : MonoBehaviour
                         stateInventory = StateInventory.EQUIPMENTCHOICE;
                     }
                     //select the slot choice in case of the right weapon
-                    else
+                    else if (placementInventory == Placement.RIGHTWEAPON)
                     {
                         stateInventory = StateInventory.SLOTSCHOICE;
                     }

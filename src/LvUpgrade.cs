@@ -425,9 +425,8 @@ public class LvUpgrade : MonoBehaviour
             textMeshProPower[power].color = Color.white;
         }
         float nb_power_no_null = 0;
-        // Counts only powers 0..nb_stats-1, so with nb_stats 5 a point pending on power 5 alone is
-        // not counted.
-        for(int x = 0; x < nb_stats; x++)
+        // Counts powers 0..nb_stats, the same rows the selection reaches.
+        for(int x = 0; x <= nb_stats; x++)
         {
             
             if(PlayerLV.instance.GetStats(x) > 0)
@@ -598,8 +597,7 @@ public class LvUpgrade : MonoBehaviour
                     index--;
                     if(index < 0)
                     {
-                        // Wraps to nb_stats, not nb_stats - 1, so index reaches one row past the
-                        // counted powers.
+                        // Wraps to nb_stats, not nb_stats - 1: the rows run 0..nb_stats.
                         index = nb_stats;
                     }
                 }
@@ -623,7 +621,7 @@ public class LvUpgrade : MonoBehaviour
             if(!isValide)
             {
                 float nb_power_no_null = 0;
-                for(int i = 0; i < nb_stats; i++)
+                for(int i = 0; i <= nb_stats; i++)
                 {
                     
                     if(PlayerLV.instance.GetStats(i) > 0)
@@ -663,7 +661,7 @@ public class LvUpgrade : MonoBehaviour
             int nb_power_no_null = 0;
             if(!isValide)
             {
-                for(int i = 0; i < nb_stats; i++)
+                for(int i = 0; i <= nb_stats; i++)
                 {
                     
                     if(PlayerLV.instance.GetStats(i) > 0)
@@ -684,7 +682,7 @@ public class LvUpgrade : MonoBehaviour
         if(!isValide)
         {
             int nb_power_no_null = 0;
-            for(int i = 0; i < nb_stats; i++)
+            for(int i = 0; i <= nb_stats; i++)
             {
                 
                 if(PlayerLV.instance.GetStats(i) > 0)
@@ -811,8 +809,7 @@ public class LvUpgrade : MonoBehaviour
             if(_context.phase == InputActionPhase.Performed)
             {
                 float nb_power_no_null = 0;
-                // Uses a literal 5 where the other quit paths use nb_stats.
-                for(int i = 0; i < 5; i++)
+                for(int i = 0; i <= nb_stats; i++)
                 {
                     
                     if(PlayerLV.instance.GetStats(i) > 0)
@@ -865,7 +862,7 @@ public class LvUpgrade : MonoBehaviour
                 buttonsRemove[index].SetActive(true);
 
                 UIIsValid.SetActive(false);
-                for(int i = 0; i < 3; i++)
+                for(int i = 0; i < 4; i++)
                 {
                     UIValid[i].SetActive(false);
                 }

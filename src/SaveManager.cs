@@ -177,10 +177,8 @@ public class SaveManager : MonoBehaviour
                 }
                 for (int i = 0; i < NbCampFires; i++)
                 {
-                    // First() throws when no scene campfire has the saved name, so the null check
-                    // below never sees null; renaming a campfire in the scene breaks loading old
-                    // saves.
-                    CampFire FireTemp = campFires.Where(x => x.GetCampFireName() == tempCampFireName[i]).First();
+                    // A saved name that no scene campfire has is skipped.
+                    CampFire FireTemp = campFires.Where(x => x.GetCampFireName() == tempCampFireName[i]).FirstOrDefault();
                     if (FireTemp != null)
                     {
                         // Inactive fires are found too (FindObjectsOfType with true) and must be
@@ -208,7 +206,7 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// Unlike LoadCampFires this search finds only active campfires, so a saved fire that is
-    /// inactive makes First() throw.
+    /// inactive or unknown gives null.
     /// </summary>
     public CampFire LoadLastCampFires()
     {
@@ -224,7 +222,7 @@ public class SaveManager : MonoBehaviour
                 string json = inputFile.ReadToEnd();
                 tempCampFireName = new string(JsonConvert.DeserializeObject<string>(json));
             }
-            CampFire FireTemp = campFires.Where(x => x.GetCampFireName() == tempCampFireName).First();
+            CampFire FireTemp = campFires.Where(x => x.GetCampFireName() == tempCampFireName).FirstOrDefault();
             if (FireTemp != null)
             {
                 FireTemp.ActivateCampFire();
@@ -482,12 +480,12 @@ public class SaveManager : MonoBehaviour
                 string json = inputFile.ReadToEnd();
                 ItemIds = JsonConvert.DeserializeObject<List<int>>(json);
             }
-            // Ids are resolved against every Equipment asset under Resources/Equipment/, so an id
-            // with no asset makes First() throw.
+            // Ids are resolved against every Equipment asset under Resources/Equipment/; an id
+            // with no asset is skipped.
             List<Equipment> tempEquipments = new List<Equipment>(Resources.LoadAll<Equipment>("Equipment/").ToList());
             for (int i = 0; i < ItemIds.Count; i++)
             {
-                Equipment temp = tempEquipments.Where(x => x.linkItem.itemId == ItemIds[i]).First();
+                Equipment temp = tempEquipments.Where(x => x.linkItem.itemId == ItemIds[i]).FirstOrDefault();
                 if (temp != null)
                 {
                     // Each restored item is also pushed into InventoryManager, so calling this

@@ -47,5 +47,6 @@ public class SelectBtnActionMouse : MonoBehaviour, IPointerEnterHandler, IPointe
         btn.spriteState = sprite;
         btn.transform.localPosition = initPos;
         btn.transform.localScale = newScale;
+        btnImage.raycastPadding = new Vector4(0, 0, 0, 0);
     }
 }

@@ -320,10 +320,13 @@ public class TeleportationManager : MonoBehaviour
             // Si le controller est inactif, l'activer
             if (!controllerActive)
             {
-                // First controller input only activates the controller (index 0) and highlights
-                // the first button without moving.
+                // First controller input only activates the controller and highlights the first
+                // shown button (if any) without moving.
                 ActiveController();
-                tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+                if (index >= 0)
+                {
+                    tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+                }
 
                 parentMenu.GetComponentInParent<ScrollRect>().verticalScrollbar.value = 1;
 
@@ -347,7 +350,7 @@ public class TeleportationManager : MonoBehaviour
             }
 
             // Monte la scroll view
-            parentMenu.GetComponentInParent<ScrollRect>().verticalScrollbar.value += (1f / ((float)tpButtons.Count - 1));
+            parentMenu.GetComponentInParent<ScrollRect>().verticalScrollbar.value += (1f / ((float)tpButtons.Count - 2));
 
             // Si l'index est trop loin, on le met sur le dernier camp fire
             if (index < 0)
@@ -364,8 +367,11 @@ public class TeleportationManager : MonoBehaviour
                 parentMenu.GetComponentInParent<ScrollRect>().verticalScrollbar.value = 0;
             }
 
-            // Change l'apparence pour montrer que c'est le camp fire actif
-            tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+            // Change l'apparence pour montrer que c'est le camp fire actif (-1: only the hidden one)
+            if (index >= 0)
+            {
+                tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+            }
         }
     }
 
@@ -379,7 +385,10 @@ public class TeleportationManager : MonoBehaviour
             if (!controllerActive)
             {
                 ActiveController();
-                tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+                if (index >= 0)
+                {
+                    tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+                }
 
                 parentMenu.GetComponentInParent<ScrollRect>().verticalScrollbar.value = 1;
 
@@ -421,8 +430,16 @@ public class TeleportationManager : MonoBehaviour
             }
 
 
-            // Change l'apparence pour montrer que c'est le camp fire actif
-            tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+            // Change l'apparence pour montrer que c'est le camp fire actif; past the end only the
+            // hidden one is left, so nothing is selected (-1)
+            if (index < tpButtons.Count)
+            {
+                tpButtons[index].GetComponent<ButtonSpriteChange>().HighLightButtonInChildren();
+            }
+            else
+            {
+                index = -1;
+            }
         }
     }
 
@@ -452,7 +469,8 @@ public class TeleportationManager : MonoBehaviour
         {
             Cursor.visible = false;
             Cursor.lockState = CursorLockMode.Locked;
-            index = 0;
+            // The first shown button: the current camp fire's is hidden; -1 if it is the only one
+            index = tpButtons.FindIndex(x => x.GetComponent<TeleportButton>().GetName() != actualCampFire);
             controllerActive = true;
         }
     }

@@ -245,8 +245,9 @@ public class UICampFire : MonoBehaviour
         
         TeleportationManager.instance.PrepareMenu(gameObject.GetComponent<CampFire>().GetCampFireName());
 
-        // The whole input object is deactivated here, while TPQuit only re-enables the component.
-        button[index].GetComponentInParent<PlayerInput>().gameObject.SetActive(false);
+        // The menu's input is disabled and the menu hidden, as TPQuit undoes.
+        button[index].GetComponentInParent<PlayerInput>().enabled = false;
+        CampFireUI.SetActive(false);
         PlayerLV.instance.refresh = true;
 
     }

@@ -40,6 +40,16 @@ public class ItemTests : TestBase
         Play("enter Player LootChest", "press Player/Interact", "call Player StopInteractAnim", "exit Player LootChest");
     }
 
+    /// <summary>Plays the lines and returns what they logged.</summary>
+    private string Logged(params string[] lines)
+    {
+        TextWriter console = System.Console.Out, log = new StringWriter();
+        System.Console.SetOut(log);
+        Play(lines);
+        System.Console.SetOut(console);
+        return log.ToString();
+    }
+
     private static int[] Ids(string file) => JArray.Parse(File.ReadAllText(file)).ToObject<int[]>();
 
     [Fact]
@@ -71,6 +81,53 @@ public class ItemTests : TestBase
         Play("press Teleport/Down", "press Teleport/Select", "call TeleportationManager LaunchTeleportation", "call TeleportationManager EndTp");
         Assert.Equal(28f, Scenes.GamePlayer.transform.position.z, 2);
         Assert.Equal("\"CampFire2\"", File.ReadAllText(Profil(1, "LastCampfire.txt")).Trim());
+    }
+
+    [Fact]
+    public void UpAndDownInATeleportListOfOnlyTheCurrentCampfireSelectNothing()
+    {
+        NewGame();
+        Play("enter Player CampFire1", "press Player/Interact", "call CampFire1 TextAnimEnd", "call Player StopInteractAnim",
+            "press Player/Interact", "call CampFire1 UICampFireEnter", "call CampFire1 EndLoad", "click Teleport", "wait 0.1");
+        Assert.DoesNotContain("Exception", Logged("press Teleport/Up", "press Teleport/Up", "press Teleport/Down", "press Teleport/Down", "press Teleport/Down"));
+    }
+
+    [Fact]
+    public void AWeaponListGivesTheStatsOfItsWeapons()
+    {
+        Inventory hotbar = Make<Inventory>(false);
+        hotbar.AddWeapon(Resources.LoadAll<Equipment>("Equipment/").OfType<Weapon>().First(item => item.name == "Sword"));
+        Assert.Equal(15f, hotbar.weaponList.Single().normalAttackStaminaCost);
+    }
+
+    [Fact]
+    public void APlacementWithNothingToListLeavesThePlacementsInUse()
+    {
+        NewGame();
+        Assert.DoesNotContain("Exception", Logged("press Menu/Open Menu", "click Equipment", "press Inventory/Down", "press Inventory/Select"));
+        Play("press Inventory/Right", "press Inventory/Select");
+        Assert.Equal("Revolver", Label("ItemName"));
+    }
+
+    [Fact]
+    public void AShorterListAfterALateEntryIsShown()
+    {
+        NewGame();
+        Play("press Menu/Open Menu", "click Equipment", "press Inventory/Left", "press Inventory/Select", "press Inventory/Down",
+            "press Inventory/Down", "press Inventory/Select", "press Inventory/Right", "press Inventory/Return", "press Inventory/Return",
+            "click EquipLeftHand");
+        Assert.Equal(InventoryManager.StateInventory.EQUIPMENTCHOICE, inventory.stateInventory);
+    }
+
+    [Fact]
+    public void TheSlotOfTheOnlyRightWeaponStillShowsIt()
+    {
+        NewGame();
+        File.WriteAllText(Profil(1, "Inventory.txt"), "[4, 3, 1]");
+        File.WriteAllText(Profil(1, "Equipment.txt"), "[1, -1, -1, 3, 4, -1]");
+        Reload();
+        Play("press Menu/Open Menu", "click Equipment", "press Inventory/Left", "press Inventory/Select", "press Inventory/Select");
+        Assert.Equal("Sword", Label("ItemName"));
     }
 
     [Fact]

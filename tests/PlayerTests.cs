@@ -151,6 +151,18 @@ public class PlayerTests : TestBase
     }
 
     [Fact]
+    public void PointsPendingOnIntelligenceAloneKeepConfirmAndOpenItFromTheKeys()
+    {
+        NewGame();
+        Rest();
+        Play("call PlayerLV GiveMoneyPlayer 100", "click Upgrade", "press LevelUp/Vertical -1", "click AddIntelligence",
+            "click AddIntelligence", "click RemoveIntelligence");
+        Assert.NotNull(GameObject.Find("Confirm"));
+        Play("press LevelUp/Enter");
+        Assert.NotNull(GameObject.Find("ConfirmBox"));
+    }
+
+    [Fact]
     public void InteractIsIgnoredWhileThePlayerCannotInteract()
     {
         NewGame();
