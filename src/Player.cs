@@ -170,8 +170,8 @@ public class Player : MonoBehaviour
         Cursor.lockState = CursorLockMode.Locked;
         m_camera = Camera.main;
 
-        SetLWeapon(m_inventory.GetHotBarWeapon(0, m_LWeaponIndex));
-        SetRWeapon(m_inventory.GetHotBarWeapon(1, m_RWeaponIndex));
+        SetLWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.LEFT, m_LWeaponIndex));
+        SetRWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.RIGHT, m_RWeaponIndex));
 
         m_healthPoints = m_maxHealthPoints;
         m_stamina = m_maxStamina;
@@ -722,18 +722,18 @@ public class Player : MonoBehaviour
         if (!CanInteract())
             return;
 
-        if (m_inventory.GetHotbarSize(0) > 1)
+        if (m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.LEFT) > 1)
         {
             int tries = 0;
             do
             {
                 m_LWeaponIndex++;
-                if (m_LWeaponIndex >= m_inventory.GetHotbarSize(0))
+                if (m_LWeaponIndex >= m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.LEFT))
                 {
                     m_LWeaponIndex = 0;
                 }
-            } while (m_inventory.GetHotBarWeapon(0, m_LWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize(0));
-            SetLWeapon(m_inventory.GetHotBarWeapon(0, m_LWeaponIndex));
+            } while (m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.LEFT, m_LWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.LEFT));
+            SetLWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.LEFT, m_LWeaponIndex));
         }
     }
     private void OnCycleRWeaponPerformed(InputAction.CallbackContext ctx)
@@ -741,18 +741,18 @@ public class Player : MonoBehaviour
         if (!CanInteract())
             return;
 
-        if (m_inventory.GetHotbarSize(1) > 1)
+        if (m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.RIGHT) > 1)
         {
             int tries = 0;
             do
             {
                 m_RWeaponIndex++;
-                if (m_RWeaponIndex >= m_inventory.GetHotbarSize(1))
+                if (m_RWeaponIndex >= m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.RIGHT))
                 {
                     m_RWeaponIndex = 0;
                 }
-            } while (m_inventory.GetHotBarWeapon(1, m_RWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize(1));
-            SetRWeapon(m_inventory.GetHotBarWeapon(1, m_RWeaponIndex));
+            } while (m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.RIGHT, m_RWeaponIndex) == null && ++tries < m_inventory.GetHotbarSize((int)Inventory.HotBarWeaponSide.RIGHT));
+            SetRWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.RIGHT, m_RWeaponIndex));
         }
     }
 
@@ -1707,8 +1707,8 @@ public class Player : MonoBehaviour
 
     public void RefreshHotbarWeapons()
     {
-        SetLWeapon(m_inventory.GetHotBarWeapon(0, m_LWeaponIndex));
-        SetRWeapon(m_inventory.GetHotBarWeapon(1, m_RWeaponIndex));
+        SetLWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.LEFT, m_LWeaponIndex));
+        SetRWeapon(m_inventory.GetHotBarWeapon((int)Inventory.HotBarWeaponSide.RIGHT, m_RWeaponIndex));
     }
 
     public void ReloadGun()
