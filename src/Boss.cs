@@ -341,7 +341,7 @@ public class Boss : MonoBehaviour, IEnemy
         agent.ResetPath();
         CanJump = false;
         // Index 1 is AttackTypes.Jump; a jump left flagged would resume in phase 2.
-        attacks[1] = false;
+        attacks[(int)AttackTypes.Jump] = false;
         jumpStateAttack = JumpStateAttack.None;
         actionTypes = Actionning.Move;
 
@@ -840,11 +840,11 @@ public class Boss : MonoBehaviour, IEnemy
     /// </summary>
     void Jump()
     {
-        if ((int)jumpStateAttack == (int)JumpStateAttack.None && Vector3.Distance(player.position, transform.position) <= 5)
+        if (jumpStateAttack == JumpStateAttack.None && Vector3.Distance(player.position, transform.position) <= 5)
         {
             CanJump = true;
         }
-        else if ((int)jumpStateAttack == (int)JumpStateAttack.None && Vector3.Distance(player.position, transform.position) >= 8)
+        else if (jumpStateAttack == JumpStateAttack.None && Vector3.Distance(player.position, transform.position) >= 8)
         {
             attacks[(int)AttackTypes.Jump] = false;
             actionTypes = Actionning.Move;
@@ -867,7 +867,7 @@ public class Boss : MonoBehaviour, IEnemy
         {
             if (WaveCollider.enabled)
             {
-                if ((int)jumpStateAttack == (int)JumpStateAttack.None)
+                if (jumpStateAttack == JumpStateAttack.None)
                 {
                     WaveCollider.enabled = false;
                 }
