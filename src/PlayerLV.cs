@@ -332,14 +332,14 @@ public class PlayerLV : MonoBehaviour
 
         if (LV.Lv < 51)
         {
-            phy = (int)(64 * ((float)(LV.Lv + 58 - 1) / firstPart));
+            phy = (int)(64 * ((LV.Lv + 58 - 1) / firstPart));
             // In the first band the stored value is 30 + Lv / 2 using integer division, and phy is
             // computed but not used here.
             defenceStats.physical = 30 + LV.Lv / 2;
         }
         else if (LV.Lv < 111)
         {
-            phy = (int)(25 * ((float)(LV.Lv + 58 - firstPart) / spotPart));
+            phy = (int)(25 * ((LV.Lv + 58 - firstPart) / spotPart));
             defenceStats.physical = 94 + phy;
         }
         else if (LV.Lv < 201)
@@ -795,9 +795,7 @@ public class PlayerLV : MonoBehaviour
         changeState = true;
         refresh = true;
 
-        TempData save = new TempData();
-
-        save = SaveManager.instance.LoadPlayerData();
+        TempData save = SaveManager.instance.LoadPlayerData();
 
         if (save != null)
         {

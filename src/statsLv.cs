@@ -33,7 +33,6 @@ public class statsLv : MonoBehaviour
     public void InitStats(Data _data)
     {
 
-        dataBoss = new Data();
         dataBoss = _data;
     }
     public float GetVitalityLV()
