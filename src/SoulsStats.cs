@@ -1,12 +1,12 @@
 using UnityEngine;
 
 
+/// <summary>
+/// Serializable pair of a name and a soul count; Use only logs.
+/// </summary>
 [System.Serializable]
 public struct SoulsStats
 {
-    /// <summary>
-    /// Serializable pair of a name and a soul count; Use only logs.
-    /// </summary>
     public string name;
     public int nbOfSouls;
 

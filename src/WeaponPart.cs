@@ -138,12 +138,12 @@ public class WeaponPart : MonoBehaviour
     #region Types
 
     // THE PART OF PARTS
+    /// <summary>
+    /// Unity stores these enums by index, so new values go at the end to keep existing assets
+    /// valid.
+    /// </summary>
     public enum Part
     {
-        /// <summary>
-        /// Unity stores these enums by index, so new values go at the end to keep existing assets
-        /// valid.
-        /// </summary>
         HEAD,
         BODY,
         UNIQUE
@@ -163,11 +163,11 @@ public class WeaponPart : MonoBehaviour
     }
 
     // ALL OF THE BODY TYPES
+    /// <summary>
+    /// Used for BODY parts to choose the animation.
+    /// </summary>
     public enum BodyType
     {
-        /// <summary>
-        /// Used for BODY parts to choose the animation.
-        /// </summary>
         NONE,
         SPEAR,
         SWORD,
