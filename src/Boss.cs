@@ -340,7 +340,7 @@ public class Boss : MonoBehaviour, IEnemy
         agent.isStopped = false;
         agent.ResetPath();
         CanJump = false;
-        // Index 1 is AttackTypes.Jump; a jump left flagged would resume in phase 2.
+        // A jump left flagged would resume in phase 2.
         attacks[(int)AttackTypes.Jump] = false;
         jumpStateAttack = JumpStateAttack.None;
         actionTypes = Actionning.Move;
