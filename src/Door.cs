@@ -11,7 +11,7 @@ public class Door : MonoBehaviour, IInteractable
     /// <summary>
     /// Starts true so the first Action flips it to false, which means "open".
     /// </summary>
-    private bool m_isOpening = true;
+    private bool m_isClosing = true;
     [SerializeField] private float m_speed = 10;
 
     private float yRotAbsOpen = 90;
@@ -50,14 +50,14 @@ public class Door : MonoBehaviour, IInteractable
     }
 
     /// <summary>
-    /// The running coroutines check m_isOpening each frame, so toggling the flag ends the other
+    /// The running coroutines check m_isClosing each frame, so toggling the flag ends the other
     /// loop.
     /// </summary>
     void Action()
     {
-        m_isOpening = !m_isOpening;
+        m_isClosing = !m_isClosing;
 
-        if (m_isOpening)
+        if (m_isClosing)
         {
             StopCoroutine(Open());
             StartCoroutine(Close());
@@ -71,7 +71,7 @@ public class Door : MonoBehaviour, IInteractable
 
     IEnumerator Open()
     {
-        while (!m_isOpening)
+        while (!m_isClosing)
         {
             // Compares only the y component of the quaternion, not the yaw angle.
             if (Mathf.Approximately(m_pivotRotation.localRotation.y, openRot.y))
@@ -90,7 +90,7 @@ public class Door : MonoBehaviour, IInteractable
     IEnumerator Close()
     {
 
-        while (m_isOpening)
+        while (m_isClosing)
         {
 
             if (Mathf.Approximately(m_pivotRotation.localRotation.y, closeRot.y))
