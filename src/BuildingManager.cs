@@ -70,7 +70,7 @@ public class BuildingManager : MonoBehaviour
         {
             // Counts hidden signs; display stops only when all are hidden. An empty list stops it
             // at once.
-            int prout = 0;
+            int hiddenCount = 0;
             for (int i = 0; i < buildings.Count; i++)
             {
                 if (Vector3.Distance(transform.position, buildings[i].transform.position) < detectionRange)
@@ -104,11 +104,11 @@ public class BuildingManager : MonoBehaviour
 
                 if (!buildings[i].transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled)
                 {
-                    prout++;
+                    hiddenCount++;
                 }
             }
 
-            if (prout == buildings.Count)
+            if (hiddenCount == buildings.Count)
             {
                 isDisplaying = false;
             }

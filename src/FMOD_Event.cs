@@ -41,11 +41,11 @@ public class FMOD_Event
 
     public bool IsPlaying() // return true if the sound is playing
     {
-        FMOD.Studio.PLAYBACK_STATE PLAYBACK_STATE;
-        eventInstance.getPlaybackState(out PLAYBACK_STATE);
+        FMOD.Studio.PLAYBACK_STATE playbackState;
+        eventInstance.getPlaybackState(out playbackState);
 
         // Any state other than STOPPED counts as playing, including starting and stopping.
-        if (PLAYBACK_STATE != FMOD.Studio.PLAYBACK_STATE.STOPPED)
+        if (playbackState != FMOD.Studio.PLAYBACK_STATE.STOPPED)
         {
             return true;
         }
@@ -55,11 +55,11 @@ public class FMOD_Event
 
     public void PlaySOundIfNotPlaying() //Start sound if actually sound not already play
     {
-        FMOD.Studio.PLAYBACK_STATE PLAYBACK_STATE;
-        eventInstance.getPlaybackState(out PLAYBACK_STATE);
+        FMOD.Studio.PLAYBACK_STATE playbackState;
+        eventInstance.getPlaybackState(out playbackState);
 
         // Restarts only from STOPPED, so a sound still fading out is not retriggered.
-        if (PLAYBACK_STATE == FMOD.Studio.PLAYBACK_STATE.STOPPED)
+        if (playbackState == FMOD.Studio.PLAYBACK_STATE.STOPPED)
         {
             eventInstance.start();
         }
@@ -68,7 +68,7 @@ public class FMOD_Event
     public void SetParam(string name, int value) //Set a Parameter Int 
     {
         // FMOD parameters are floats, so the int is widened before being sent.
-        eventInstance.setParameterByName(name, (float)value);
+        eventInstance.setParameterByName(name, value);
     }
 
     public void SetParam(string name, float value) //Set a Parameter Float 
