@@ -96,18 +96,18 @@ public class AnimationMenu : MonoBehaviour
     /// <summary>
     /// Anime l'ouverture de l'UI (panel2)
     /// </summary>
-    /// <param name="_posUI"></param>
+    /// <param name="_posPanel1"></param>
     /// <param name="_panel1"></param>
     /// <param name="_panel2"></param>
-    private void Anim(Vector3 _posUI, GameObject _panel1, GameObject _panel2)
+    private void Anim(Vector3 _posPanel1, GameObject _panel1, GameObject _panel2)
     {
         int width = Screen.width;
         _panel2.SetActive(true);
         // The parameter is only used as scratch space, and posUI stores the open panel's position
         // for the return.
-        _posUI = _panel1.transform.position;
-        _posUI.x -= Time.deltaTime * speed;
-        _panel1.transform.position = _posUI;
+        _posPanel1 = _panel1.transform.position;
+        _posPanel1.x -= Time.deltaTime * speed;
+        _panel1.transform.position = _posPanel1;
         posUI = _panel2.transform.position;
         posUI.x -= Time.deltaTime * speed;
         _panel2.transform.position = posUI;
@@ -119,41 +119,41 @@ public class AnimationMenu : MonoBehaviour
             posUI.x = Vector3.zero.x;
             _panel2.transform.position = posUI;
             _panel1.SetActive(false);
-            _posUI = new Vector3(-width, 0, 0);
-            _panel1.transform.position = _posUI;
+            _posPanel1 = new Vector3(-width, 0, 0);
+            _panel1.transform.position = _posPanel1;
         }
     }
 
     /// <summary>
     /// Anime la fermeture de l'UI (panel2)
     /// </summary>
-    /// <param name="_posUI1"></param>
-    /// <param name="_posUI2"></param>
+    /// <param name="_posPanel1"></param>
+    /// <param name="_posPanel2"></param>
     /// <param name="_panel1"></param>
     /// <param name="_panel2"></param>
-    private void AnimReturn(Vector3 _posUI1, Vector3 _posUI2, GameObject _panel1, GameObject _panel2)
+    private void AnimReturn(Vector3 _posPanel1, Vector3 _posPanel2, GameObject _panel1, GameObject _panel2)
     {
         if (MenuManager.instance.PlayAnimMain)
         {
             int width = Screen.width;
-            _posUI1 = _panel1.transform.position;
-            _posUI1.x += Time.deltaTime * speed;
-            _panel1.transform.position = _posUI1;
+            _posPanel1 = _panel1.transform.position;
+            _posPanel1.x += Time.deltaTime * speed;
+            _panel1.transform.position = _posPanel1;
             _panel2.SetActive(true);
-            _posUI2 = _panel2.transform.position;
-            _posUI2.x += Time.deltaTime * speed;
-            _panel2.transform.position = _posUI2;
+            _posPanel2 = _panel2.transform.position;
+            _posPanel2.x += Time.deltaTime * speed;
+            _panel2.transform.position = _posPanel2;
 
             // Snaps the main panel back to 0, hides the closing panel and clears PlayAnimMain to
             // end the return.
             if (_panel1.transform.position.x >= width)
             {
-                _posUI2.x = 0;
-                _panel2.transform.position = _posUI2;
+                _posPanel2.x = 0;
+                _panel2.transform.position = _posPanel2;
                 _panel1.SetActive(false);
                 MenuManager.instance.PlayAnimMain = false;
-                _posUI1 = new Vector3(width, 0, 0);
-                _panel1.transform.position = _posUI1;
+                _posPanel1 = new Vector3(width, 0, 0);
+                _panel1.transform.position = _posPanel1;
 
                 // With a gamepad the selection is restored so navigation keeps working.
                 if (Gamepad.current != null)
