@@ -28,8 +28,7 @@ public class LoadMenu : MonoBehaviour
             // GetProfil(i) appears to select slot i, and LoadPlayerData below reads that slot.
             if (SaveManager.instance.GetProfil(i))
             {
-                PlayerLV.TempData _tempData = new PlayerLV.TempData();
-                _tempData = SaveManager.instance.LoadPlayerData();
+                PlayerLV.TempData _tempData = SaveManager.instance.LoadPlayerData();
 
                 Vector3 position;
                 // Slots are stacked 240 pixels apart, from 360 down to -360.

@@ -120,8 +120,6 @@ public class SaveManager : MonoBehaviour
         PlayerLV.TempData PD = null;
         if (File.Exists(pathProfil + "/" + "PlayerData.txt"))
         {
-            PD = new PlayerLV.TempData();
-
              using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "PlayerData.txt"))
                 PD = JsonConvert.DeserializeObject<PlayerLV.TempData>(inputFile.ReadToEnd());
         }
@@ -215,8 +213,7 @@ public class SaveManager : MonoBehaviour
         {
             string tempCampFireName;
             List<string> loadedCampFireNames = new List<string>();
-            List<CampFire> campFires = new List<CampFire>();
-            campFires = FindObjectsOfType<CampFire>().ToList();
+            List<CampFire> campFires = FindObjectsOfType<CampFire>().ToList();
             using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "LastCampfire.txt"))
             {
                 string json = inputFile.ReadToEnd();
@@ -362,9 +359,8 @@ public class SaveManager : MonoBehaviour
                 {
                     DoorUniqueNames = JsonConvert.DeserializeObject<List<string>>(inputFile.ReadToEnd());
                 }
-                List<string> tempList = new List<string>();
                 // Exact, case-sensitive match on the door name.
-                tempList = DoorUniqueNames.Where(x => x == _testDoor.GetDoorName()).ToList();
+                List<string> tempList = DoorUniqueNames.Where(x => x == _testDoor.GetDoorName()).ToList();
                 if (tempList.Count > 0)
                     return true;
             }

@@ -13,7 +13,6 @@ public class StateCinemachineMenu : MonoBehaviour
 
     void Start()
     {
-        m_Menu = new List<CinemachineVirtualCamera>();
         // The cameras always come from the children, which replaces any list set in the inspector.
         m_Menu = GetComponentsInChildren<CinemachineVirtualCamera>().ToList();
     }
