@@ -441,7 +441,7 @@ public class InventoryManager : MonoBehaviour
             else
             {
                 // The right hand lists every weapon that is not a Revolver.
-                filter = buttons.Where(x => x.GetComponent<InventoryButton>().equipment.GetTypeItem() == TypeItem.WEAPON && (x.GetComponent<InventoryButton>().equipment as Revolver) == (Revolver)null).ToList();
+                filter = buttons.Where(x => x.GetComponent<InventoryButton>().equipment.GetTypeItem() == TypeItem.WEAPON && (x.GetComponent<InventoryButton>().equipment as Revolver) == null).ToList();
 
             }
         }
