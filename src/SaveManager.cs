@@ -163,7 +163,6 @@ public class SaveManager : MonoBehaviour
                 NbCampFires = JsonConvert.DeserializeObject<int>(inputFile.ReadToEnd());
             if (File.Exists(pathProfil + "/" + "Campfire.txt"))
             {
-                List<string> loadedCampFireNames = new List<string>();
                 List<CampFire> campFires = new List<CampFire>();
                 loadedCampFires = new List<CampFire>();
                 List<string> tempCampFireName = new List<string>();
@@ -212,7 +211,6 @@ public class SaveManager : MonoBehaviour
         if (File.Exists(pathProfil + "/" + "LastCampfire.txt"))
         {
             string tempCampFireName;
-            List<string> loadedCampFireNames = new List<string>();
             List<CampFire> campFires = FindObjectsOfType<CampFire>().ToList();
             using (StreamReader inputFile = new StreamReader(pathProfil + "/" + "LastCampfire.txt"))
             {
